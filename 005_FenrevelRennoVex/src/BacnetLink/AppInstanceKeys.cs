@@ -1,0 +1,10 @@
+namespace Fenrevel.RennoVex.BacnetLink
+{
+    public static class AppInstanceKeys
+    {
+        /// <summary>
+        /// Uses the namespace name as the single-instance key.
+        /// </summary>
+        public static string Link { get; } = nameof(BacnetLink);
+    }
+}

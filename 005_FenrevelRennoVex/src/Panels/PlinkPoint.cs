@@ -1,0 +1,25 @@
+using Fenrevel.Panels.Configuration.PanelFlash;
+
+
+namespace Fenrevel.RennoVex.Panels
+{
+    public sealed class PlinkPoint
+    {
+        internal PlinkPoint(PointData point, int index)
+        {
+            PointData instance = point;
+            PointType = point.PointType;
+            PointFunction = point.Function;
+            PointId = instance.Address;
+            // Only points at index 127 or above carry a sub-address; earlier ones report -1.
+            SubAddrId = index >= 127 ? instance.SubAddress : -1;
+            Name = instance.Name;
+        }
+
+        public string Name { get; }
+        public int PointId { get; }
+        public int SubAddrId { get; }
+        public PadDevicePointType PointType { get; }
+        public PadDevicePointFunction PointFunction { get; }
+    }
+}

@@ -1,0 +1,115 @@
+namespace Fenrevel { namespace Network { namespace Native
+{
+    using System;
+    using System.Runtime;
+    using PP = FenrevelProtocol;
+    using std;
+    using System.Threading;
+    using msclr;
+    using Fenrevel.NativeCore;
+    using System.Runtime.ExceptionServices;
+    using System.Runtime.InteropServices;
+    using a = hydrogen.audio;
+
+    public partial class AudioComms
+        : IDisposable
+    {
+        AudioInterface m_interface;
+
+        ClientComms m_Client;
+
+        unsafe a.ClientAudio* m_Audio;
+
+        PercentDone onPercentDone;
+
+        Message onMessage;
+
+        PlayDone onPlayDone;
+
+        MicTrouble onMicTrouble;
+
+        void OnPercentDone(double A_0, double A_1)
+        {
+            m_interface.PercentDone(A_0, A_1);
+        }
+
+        void OnPlayDone()
+        {
+            m_interface.PlayDone();
+        }
+
+        /// <summary>
+        /// Called without the lock, so it can run at the same time as Service.
+        /// </summary>
+        public unsafe void Stop()
+        {
+            m_Audio->Stop();
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool IsRunning()
+        {
+            return m_Audio->IsRunning();
+        }
+
+        /// <summary>
+        /// The 280-byte size passed to delete must match the native audio object's allocation.
+        /// </summary>
+        unsafe void Release()
+        {
+            Dest();
+            using (Lock guard = new Lock(this))
+            {
+                a.ClientAudio* audio = m_Audio;
+                if (audio != null)
+                {
+                    a.ClientAudio.Destructor(audio);
+                    a.ClientAudio.delete(audio, 280ul);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Skips this pass instead of blocking when another thread holds the lock, such as during
+        /// Release.
+        /// </summary>
+        public unsafe void Service()
+        {
+            if (Monitor.TryEnter(this))
+            {
+                // If the native call throws, Monitor.Exit is skipped and the lock stays held.
+                m_Audio->Service();
+                Monitor.Exit(this);
+            }
+        }
+
+        [HandleProcessCorruptedStateExceptions]
+        protected virtual void Dispose([MarshalAsAttribute(UnmanagedType.U1)] bool A_0)
+        {
+            if (A_0)
+            {
+                Release();
+            }
+            else
+            {
+                Release();
+            }
+
+        }
+
+        public void Dispose()
+        {
+            Dispose(true);
+            System.GC.SuppressFinalize(this);
+        }
+
+        unsafe delegate void Message(int status, basic_string* text);
+
+        unsafe delegate void MicTrouble(basic_string* A_0, basic_string* A_1, [MarshalAs(UnmanagedType.U1)] bool A_2);
+
+        delegate void PercentDone(double seconds, double totalSeconds);
+
+        delegate void PlayDone();
+
+    }
+}}}

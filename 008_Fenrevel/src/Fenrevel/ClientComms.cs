@@ -1,0 +1,169 @@
+namespace Fenrevel { namespace Network { namespace Native
+{
+    using System;
+    using System.Runtime;
+    using PP = FenrevelProtocol;
+    using std;
+    using System.Threading;
+    using msclr;
+    using Fenrevel.NativeCore;
+    using System.Runtime.ExceptionServices;
+    using System.Runtime.InteropServices;
+    using a = hydrogen.audio;
+
+    public partial class ClientComms
+        : IDisposable
+    {
+        CommsInterface m_interface;
+
+        unsafe Fenrevel.Client.Client* m_Client;
+
+        SignalNotification onSignalUpdate;
+
+        SignalNotification onSignalDelete;
+
+        RoutedMessage onSignalResponse;
+
+        RoutedMessage onCommandResponse;
+
+        RoutedMessage onVersionResponse;
+
+        RoutedMessage onRoutingState;
+
+        RoutedMessage onConfigurationResponse;
+
+        RoutedMessage onAudioConfigurationResponse;
+
+        RoutedMessage onBlobResponse;
+
+        RoutedMessage onMaintenanceResponse;
+
+        RoutedMessage onInformation;
+
+        RoutedMessage onMultipleInformation;
+
+        RoutedMessage onObjectListResponse;
+
+        RoutedMessage onDatabaseImportCommand;
+
+        ClientInformationRequest onClientInformationRequest;
+
+        SpecialBlobRequest onSpecialBlobRequest;
+
+        /// <summary>
+        /// Converts the native signal to a managed Signal before it reaches the interface; the
+        /// native pointer is not kept.
+        /// </summary>
+        unsafe void OnSignalUpdate(Fenrevel.Network.Signal* s)
+        {
+            var ps = Lib.fromNative(s);
+            m_interface.OnSignalUpdate(ps);
+        }
+
+        unsafe void OnSignalDelete(Fenrevel.Network.Signal* s)
+        {
+            var ps = Lib.fromNative(s);
+            m_interface.OnSignalDelete(ps);
+        }
+
+        public unsafe ClientComms(CommsInterface cinterface, [MarshalAs(UnmanagedType.U1)] bool demoMode, [MarshalAs(UnmanagedType.U1)] bool studioClient)
+        {
+            m_interface = cinterface;
+            // Raw allocation of 1672 bytes; this size must match the one passed to delete in the
+            // constructor and in Release.
+            Fenrevel.Client.Client* memory = Fenrevel.Client.Client.@new(1672ul);
+            Fenrevel.Client.Client* client = null;
+            bool constructed = false;
+            // If Construct throws, the finally block frees the raw memory so the failed
+            // construction leaks nothing.
+            try
+            {
+                if (memory != null)
+                {
+                    client = Fenrevel.Client.Client.Construct(memory, demoMode, studioClient);
+                }
+                // Also set when allocation returned null, so m_Client can stay null and every
+                // later use must allow for it.
+                constructed = true;
+            }
+            finally
+            {
+                if (!constructed)
+                {
+                    Fenrevel.Client.Client.delete(memory, 1672ul);
+                }
+            }
+            m_Client = client;
+            Init();
+        }
+
+        /// <summary>
+        /// Dest runs before the lock is taken, so the teardown it does happens outside the monitor.
+        /// </summary>
+        unsafe void Release()
+        {
+            Dest();
+            // Holding the monitor keeps Service from running while the native client is destroyed.
+            using (Lock guard = new Lock(this))
+            {
+                Fenrevel.Client.Client* client = m_Client;
+                if (client != null)
+                {
+                    // The destructor runs before the memory is freed, with the same 1672-byte size
+                    // as the allocation.
+                    Fenrevel.Client.Client.Destructor(client);
+                    Fenrevel.Client.Client.delete(client, 1672ul);
+                }
+            }
+        }
+
+        public unsafe Fenrevel.Client.Client* native()
+        {
+            return m_Client;
+        }
+
+        /// <summary>
+        /// Serialised with Release through the monitor on this object; it reads m_Client without a
+        /// null check.
+        /// </summary>
+        public unsafe void Service()
+        {
+            using (Lock guard = new Lock(this))
+            {
+                m_Client->Service();
+            }
+        }
+
+        [HandleProcessCorruptedStateExceptions]
+        protected virtual void Dispose([MarshalAsAttribute(UnmanagedType.U1)] bool A_0)
+        {
+            // Both branches release, so native teardown happens whether disposal is explicit or
+            // not.
+            if (A_0)
+            {
+                Release();
+            }
+            else
+            {
+                Release();
+            }
+
+        }
+
+        public void Dispose()
+        {
+            Dispose(true);
+            System.GC.SuppressFinalize(this);
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        unsafe delegate bool SpecialBlobRequest(basic_string* path, vector_char_tag* data);
+
+        unsafe delegate void SignalNotification(Fenrevel.Network.Signal* A_0);
+
+        unsafe delegate void ClientInformationRequest(basic_string* Name, basic_string* DatabaseRevision, basic_string* DatabaseServerClientUri, basic_string* DatabaseServerClientIP, map_int_int* LicenseObjectCount);
+
+        unsafe delegate void RoutedMessage(int tid, PP.ProtocolMessage* __unnamed001, PP.RoutingInfo* __unnamed002);
+
+    }
+}}}
