@@ -144,7 +144,7 @@ namespace Fenrevel.Panel.Database
             // input and drill select points count even without a function.
             if (plink.DeviceHeader.DeviceType == PLinkDeviceType.EtherNetIp)
             {
-                if (((point.PointType != PadDevicePointType.NotPoint) && (point.Function != PadDevicePointFunction.Unused)))
+                if (((point.PointType != PadDevicePointType.Unused) && (point.Function != PadDevicePointFunction.Unused)))
                 {
                     return true;
                 }

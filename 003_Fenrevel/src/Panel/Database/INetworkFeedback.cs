@@ -8,7 +8,8 @@ namespace Fenrevel.Panel.Database
         Nonexistant,
         Inaccessible,
         Invalid,
-        Valid
+        Valid,
+        Unknown
     }
 
     /// <summary>

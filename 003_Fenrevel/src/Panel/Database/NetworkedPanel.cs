@@ -357,15 +357,15 @@ namespace Fenrevel.Panel.Database {
                     var networking = first.GetStruct<Panels.Configuration.PanelFlash.NetworkDefinition>();
                     if(networking != null) {
                         return new BuildingContainer() {
-                            Buildings = (from x in networking.Buildings where(x.Flags & Panels.Configuration.PanelFlash.BuildingFlags.RowActive) != 0 select x)
+                            Buildings = (from x in networking.Buildings where(x.Flags & Panels.Configuration.PanelFlash.NetworkBuildingFlags.NetworkBuildingInUse) != 0 select x)
                                         .Select((x, j) => new BuildingData() {
                                              Name = x.BuildingName,
                                              Addresses = (from y in networking.Panels.Select((y, i) => new { value = y, result = new NetworkedPanelAddress() {
                                                  PanelIndex = i + 1, IpAddress = new System.Net.IPAddress((long)y.LocalIPCopy).ToString()
-                                             } }) where(y.value.Flags & Panels.Configuration.PanelFlash.PanelFlags.RowActive) != 0 && y.value.BuildingAssignment == (j + 1) select y.result).ToArray(),
+                                             } }) where(y.value.Flags & Panels.Configuration.PanelFlash.NetworkPanelFlags.NetworkPanelInUse) != 0 && y.value.BuildingAssignment == (Array.IndexOf(networking.Buildings, x) + 1) select y.result).ToArray(),
                                              Panels = (from y in networking.Panels.Select((y, i) =>
                                                     new { value = y, result = file.FirstOrDefault(z => z.GetStruct<Panels.Configuration.PanelFlash.SystemOptions>().PanelId == i + 1) })
-                                                       where(y.value.Flags & Panels.Configuration.PanelFlash.PanelFlags.RowActive) != 0 && y.value.BuildingAssignment == (j + 1) select y.result).ToArray()
+                                                       where(y.value.Flags & Panels.Configuration.PanelFlash.NetworkPanelFlags.NetworkPanelInUse) != 0 && y.value.BuildingAssignment == (Array.IndexOf(networking.Buildings, x) + 1) select y.result).ToArray()
                                          }).ToArray()
                         };
                     }

@@ -127,7 +127,7 @@ namespace Fenrevel.RennoVex.Wpf.Licensing.ViewModels
             // filled when the signed-in state shows.
             switch (await _server.SignInAsync(Username, Password))
             {
-                case CommunicationResult.Successful:
+                case CommunicationResult.Success:
                     Error = null;
                     await LoadAvailableLicensesAsync();
                     IsSignedIn = true;
@@ -161,7 +161,7 @@ namespace Fenrevel.RennoVex.Wpf.Licensing.ViewModels
             IsLoading = false;
             switch (result)
             {
-                case CommunicationResult.Successful:
+                case CommunicationResult.Success:
                     // HasChanged is set only here. Registration reads it to decide whether to
                     // request the licence again.
                     HasChanged = true;
