@@ -163,8 +163,8 @@ namespace Fenrevel.Panels.Configuration
       /// <returns>The required version.</returns>
       public static decimal RequiredFirmwareVersionForNetwork(this PanelModel source)
       {
-         // A decimal built from all-ones bits with no scale gives the most negative decimal. It
-         // marks models that cannot join a network.
+         // A decimal built from all-ones bits, positive and with no scale, is the largest decimal:
+         // no firmware version reaches it, so it marks models that cannot join a network.
          if (!source.AllowedInPanelNetwork())
             return new decimal(-1, -1, -1, false, 0);
 

@@ -11,6 +11,10 @@ namespace Fenrevel.Panels.Configuration.PanelFlash
         DhcpEnabled = 1,
         AutomaticPrivateIPAddress = 2,
         UserConfiguredAlternateIPAddress = 4,
-        UserSpecifiedDnsServerAddress = 8
+        UserSpecifiedDnsServerAddress = 8,
+        /// <summary>
+        /// A name other parts of the program test for, on a bit no other member uses.
+        /// </summary>
+        useBootPLogic = 16
     }
 }

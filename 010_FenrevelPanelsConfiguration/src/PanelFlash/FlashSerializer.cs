@@ -19,7 +19,7 @@ namespace Fenrevel.Panels.Configuration.PanelFlash {
 		public static IEnumerable<IFlashRecord> ReadStructures(Stream stream) {
 			// Records before the SoftwareAndVersion record are read with the newer-generation
 			// layout when they have one; the older layout applies only after a model says so.
-			var isGen2Panel = false;
+			var isGen2Panel = true;
 			while (stream.Position < stream.Length) {
 				var start = stream.Position;
 				// The header is only peeked; the stream is moved back so each record reader
@@ -36,11 +36,11 @@ namespace Fenrevel.Panels.Configuration.PanelFlash {
 							yield return model;
 							continue;
 						}
-					case FlashDataType.EthernetId: {
+					case FlashDataType.Ethernet: {
 							yield return stream.ReadStruct<EthernetId>();
 							continue;
 						}
-					case FlashDataType.Email: {
+					case FlashDataType.EmailAccount: {
 							yield return stream.ReadStruct<Email>();
 							continue;
 						}
@@ -51,7 +51,7 @@ namespace Fenrevel.Panels.Configuration.PanelFlash {
 								yield return stream.ReadStruct<Gen1.SystemOptions>().Up();
 							continue;
 						}
-					case FlashDataType.UserProfiles: {
+					case FlashDataType.UserProfile: {
 							yield return stream.ReadStruct<UserProfiles>();
 							continue;
 						}
@@ -92,7 +92,7 @@ namespace Fenrevel.Panels.Configuration.PanelFlash {
 								yield return stream.ReadStruct<Gen1.PowerSupply>().Up();
 							continue;
 						}
-					case FlashDataType.Pfc6006SmpPowerSupply: {
+					case FlashDataType.Pfc6006Smp: {
 							if (isGen2Panel)
 								yield return stream.ReadStruct<Pfc6006SmpPowerSupply>();
 							else
@@ -113,23 +113,23 @@ namespace Fenrevel.Panels.Configuration.PanelFlash {
 								yield return stream.ReadStruct<Gen1.Psn1000PowerSupply>().Up();
 							continue;
 						}
-					case FlashDataType.Pfc4064ConvPowerSupply: {
+					case FlashDataType.Pfc4064Conv: {
 							yield return stream.ReadStruct<Pfc4064ConvPowerSupply>();
 							continue;
 						}
-					case FlashDataType.Idc6ConvExpanderCard: {
+					case FlashDataType.Idc6Conv: {
 							yield return stream.ReadStruct<Idc6ConvExpanderCard>();
 							continue;
 						}
-					case FlashDataType.OnBoardProgrammableRelays: {
+					case FlashDataType.ProgrammableBoardRelay: {
 							yield return stream.ReadStruct<OnBoardProgrammableRelays>();
 							continue;
 						}
-					case FlashDataType.PrimarySlcLoop:
-					case FlashDataType.SecondarySlcLoop: {
+					case FlashDataType.SlcLoop:
+					case FlashDataType.Gen2SlcLoop: {
 							// Secondary loops always use the newer point layout; only primary
 							// loops on older panels use the older one.
-							if (isGen2Panel || header.DataType == FlashDataType.SecondarySlcLoop) {
+							if (isGen2Panel || header.DataType == FlashDataType.Gen2SlcLoop) {
 								yield return new SlcLoop {
 									DeviceHeader = stream.ReadStruct<PDeviceFlashHeader>(),
 									Points = Enumerable.Range(0, (header.Length - 31) / 30).Select(i => stream.ReadStruct<PointData>()).ToArray()
@@ -161,7 +161,7 @@ namespace Fenrevel.Panels.Configuration.PanelFlash {
 							yield return stream.ReadStruct<ClassACard>();
 							continue;
 						}
-					case FlashDataType.EMailReporting: {
+					case FlashDataType.EmailReporting: {
 							yield return stream.ReadStruct<EmailReporting>();
 							continue;
 						}
@@ -190,7 +190,7 @@ namespace Fenrevel.Panels.Configuration.PanelFlash {
 								yield return stream.ReadStruct<Gen1.Rly5>().Up();
 							continue;
 						}
-					case FlashDataType.Fcb1000MainCombined: {
+					case FlashDataType.Fcb1000: {
 							yield return stream.ReadStruct<Fcb1000>();
 							continue;
 						}
@@ -210,15 +210,15 @@ namespace Fenrevel.Panels.Configuration.PanelFlash {
 							yield return stream.ReadStruct<Fib1000>();
 							continue;
 						}
-					case FlashDataType.EmailReminders: {
+					case FlashDataType.EmailReminder: {
 							yield return stream.ReadStruct<EmailReminders>();
 							continue;
 						}
-					case FlashDataType.Mc1000Host: {
+					case FlashDataType.Mc1000HostSide: {
 							yield return stream.ReadStruct<Mc1000Host>();
 							continue;
 						}
-					case FlashDataType.Mc1000Client: {
+					case FlashDataType.Mc1000ClientSide: {
 							yield return stream.ReadStruct<Mc1000Client>();
 							continue;
 						}
@@ -226,7 +226,7 @@ namespace Fenrevel.Panels.Configuration.PanelFlash {
 							yield return stream.ReadStruct<OemCodeOptions>();
 							continue;
 						}
-					case FlashDataType.ProgrammableEolValues: {
+					case FlashDataType.ProgrammableEols: {
 							yield return stream.ReadStruct<ProgrammableEolValues>();
 							continue;
 						}
@@ -254,7 +254,7 @@ namespace Fenrevel.Panels.Configuration.PanelFlash {
 							yield return stream.ReadStruct<UserBuildingAccess>();
 							continue;
 						}
-					case FlashDataType.PseudoPoints: {
+					case FlashDataType.PseudoPoint: {
 							// Uses the same 31-byte header and 30-byte entry sizing as newer SLC
 							// points.
 							var count = (header.Length - 31) / 30;
@@ -274,11 +274,11 @@ namespace Fenrevel.Panels.Configuration.PanelFlash {
 							};
 							continue;
 						}
-					case FlashDataType.NetworkDialerPanels: {
+					case FlashDataType.DialerAccountPanelMask: {
 							yield return stream.ReadStruct<NetworkDialerPanels>();
 							continue;
 						}
-					case FlashDataType.NetworkIPDialerPanels: {
+					case FlashDataType.IPDialerAccountPanelMask: {
 							yield return stream.ReadStruct<NetworkIPDialerPanels>();
 							continue;
 						}
@@ -311,11 +311,11 @@ namespace Fenrevel.Panels.Configuration.PanelFlash {
 							isGen2Panel = PanelModels.Get(model.ApplicationName).IsGen2();
 							break;
 						}
-					case FlashDataType.EthernetId: {
+					case FlashDataType.Ethernet: {
 							stream.WriteStruct((EthernetId) record);
 							break;
 						}
-					case FlashDataType.Email: {
+					case FlashDataType.EmailAccount: {
 							stream.WriteStruct((Email) record);
 							break;
 						}
@@ -326,7 +326,7 @@ namespace Fenrevel.Panels.Configuration.PanelFlash {
 								stream.WriteStruct(((SystemOptions) record).Down());
 							break;
 						}
-					case FlashDataType.UserProfiles: {
+					case FlashDataType.UserProfile: {
 							stream.WriteStruct((UserProfiles) record);
 							break;
 						}
@@ -366,7 +366,7 @@ namespace Fenrevel.Panels.Configuration.PanelFlash {
 								stream.WriteStruct(((PowerSupply) record).Down());
 							break;
 						}
-					case FlashDataType.Pfc6006SmpPowerSupply: {
+					case FlashDataType.Pfc6006Smp: {
 							if (isGen2Panel)
 								stream.WriteStruct((Pfc6006SmpPowerSupply) record);
 							else
@@ -387,21 +387,21 @@ namespace Fenrevel.Panels.Configuration.PanelFlash {
 								stream.WriteStruct(((Psn1000PowerSupply) record).Down());
 							break;
 						}
-					case FlashDataType.Pfc4064ConvPowerSupply: {
+					case FlashDataType.Pfc4064Conv: {
 							stream.WriteStruct((Pfc4064ConvPowerSupply) record);
 							break;
 						}
-					case FlashDataType.Idc6ConvExpanderCard: {
+					case FlashDataType.Idc6Conv: {
 							stream.WriteStruct((Idc6ConvExpanderCard) record);
 							break;
 						}
-					case FlashDataType.OnBoardProgrammableRelays: {
+					case FlashDataType.ProgrammableBoardRelay: {
 							stream.WriteStruct((OnBoardProgrammableRelays) record);
 							break;
 						}
-					case FlashDataType.PrimarySlcLoop:
-					case FlashDataType.SecondarySlcLoop: {
-							if (isGen2Panel || header.DataType == FlashDataType.SecondarySlcLoop) {
+					case FlashDataType.SlcLoop:
+					case FlashDataType.Gen2SlcLoop: {
+							if (isGen2Panel || header.DataType == FlashDataType.Gen2SlcLoop) {
 								stream.WriteStruct(((SlcLoop) record).DeviceHeader);
 								stream.WriteStructList(((SlcLoop) record).Points);
 							}
@@ -430,7 +430,7 @@ namespace Fenrevel.Panels.Configuration.PanelFlash {
 							stream.WriteStruct((ClassACard) record);
 							break;
 						}
-					case FlashDataType.EMailReporting: {
+					case FlashDataType.EmailReporting: {
 							stream.WriteStruct((EmailReporting) record);
 							break;
 						}
@@ -459,7 +459,7 @@ namespace Fenrevel.Panels.Configuration.PanelFlash {
 								stream.WriteStruct(((Rly5) record).Down());
 							break;
 						}
-					case FlashDataType.Fcb1000MainCombined: {
+					case FlashDataType.Fcb1000: {
 							stream.WriteStruct((Fcb1000) record);
 							break;
 						}
@@ -479,15 +479,15 @@ namespace Fenrevel.Panels.Configuration.PanelFlash {
 							stream.WriteStruct((Fib1000) record);
 							break;
 						}
-					case FlashDataType.EmailReminders: {
+					case FlashDataType.EmailReminder: {
 							stream.WriteStruct((EmailReminders) record);
 							break;
 						}
-					case FlashDataType.Mc1000Host: {
+					case FlashDataType.Mc1000HostSide: {
 							stream.WriteStruct((Mc1000Host) record);
 							break;
 						}
-					case FlashDataType.Mc1000Client: {
+					case FlashDataType.Mc1000ClientSide: {
 							stream.WriteStruct((Mc1000Client) record);
 							break;
 						}
@@ -495,7 +495,7 @@ namespace Fenrevel.Panels.Configuration.PanelFlash {
 							stream.WriteStruct((OemCodeOptions) record);
 							break;
 						}
-					case FlashDataType.ProgrammableEolValues: {
+					case FlashDataType.ProgrammableEols: {
 							stream.WriteStruct((ProgrammableEolValues) record);
 							break;
 						}
@@ -518,7 +518,7 @@ namespace Fenrevel.Panels.Configuration.PanelFlash {
 							stream.WriteStruct((UserBuildingAccess) record);
 							break;
 						}
-					case FlashDataType.PseudoPoints: {
+					case FlashDataType.PseudoPoint: {
 							stream.WriteStruct(((PseudoPoints) record).DeviceHeader);
 							stream.WriteStructList(((PseudoPoints) record).PseudoPointData);
 							break;
@@ -528,11 +528,11 @@ namespace Fenrevel.Panels.Configuration.PanelFlash {
 							stream.WriteStructList(((ZoneBuildingReference) record).PanelReferences);
 							break;
 						}
-					case FlashDataType.NetworkDialerPanels: {
+					case FlashDataType.DialerAccountPanelMask: {
 							stream.WriteStruct((NetworkDialerPanels) record);
 							break;
 						}
-					case FlashDataType.NetworkIPDialerPanels: {
+					case FlashDataType.IPDialerAccountPanelMask: {
 							stream.WriteStruct((NetworkIPDialerPanels) record);
 							break;
 						}

@@ -34,6 +34,13 @@ namespace Fenrevel.Panels.Configuration.PanelFlash
         Ud2000Dact          = 0x1c,
         PseudoPoint         = 0x20,
         Nce1000             = 0x21,
-        Ncf1000             = 0x22
+        Ncf1000             = 0x22,
+        /// <summary>
+        /// Names other parts of the program use; no device type stored by these panels has them,
+        /// so each takes a code no other member uses.
+        /// </summary>
+        DevReserved         = 0x0,
+        PadSystem           = 0xfd,
+        EtherNetIp          = 0xfe
     }
 }

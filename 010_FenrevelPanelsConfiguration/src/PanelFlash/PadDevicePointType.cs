@@ -32,5 +32,13 @@ namespace Fenrevel.Panels.Configuration.PanelFlash {
         Pad100Rb          = 24,
         Pad100Sb          = 25,
         Pad100Ddr         = 26,
+        /// <summary>
+        /// Names other parts of the program use for other devices' points; no type stored by these
+        /// panels has them, so each takes a number no other member uses.
+        /// </summary>
+        DrillInput        = 250,
+        DrillSelect       = 251,
+        placeIn1DigOut5LED11 = 252,
+        placeIn1rPLED1    = 253,
     }
 }

@@ -25,5 +25,10 @@ namespace Fenrevel.Panels.Configuration.PanelFlash {
         /// </summary>
         PcConnect         = 0x0000000000000800,
         PcConnectSupervised = 0x0000000000001000,
+        /// <summary>
+        /// Rights other parts of the program test for, each on a bit no other member uses.
+        /// </summary>
+        ALLOWED_FOR_REMOTE2_APPLICATION = 0x0000000000002000,
+        ALLOWED_FOR_PANELBUS = 0x0000000000004000,
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Fenrevel;
 using Fenrevel.Panels.Configuration.PanelFlash;
 
 namespace System.IO
