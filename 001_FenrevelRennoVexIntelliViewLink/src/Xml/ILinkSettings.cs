@@ -12,7 +12,7 @@ namespace Fenrevel.RennoVex.IntelliViewLink.Xml
     interface ILinkSettings
     {
         IReadOnlyCollection<Device> Devices { get; }
-        void Write(Link? link, IEnumerable<Panel>? panels);
-        XDocument GenerateXml(Link? link, IEnumerable<Panel>? panels);
+        void Write(Link? link, IEnumerable<Fenrevel.Link.Core.Xml.Panel>? panels);
+        XDocument GenerateXml(Link? link, IEnumerable<Fenrevel.Link.Core.Xml.Panel>? panels);
     }
 }

@@ -92,7 +92,7 @@ namespace Fenrevel.RennoVex.ClientProtocol
             {
                 //Remove old configuration.
                 _clientConfiguration.EndPoints
-                    .Where(c => c.Type == CommType.Fenrevel)
+                    .Where(c => c.Type == Fenrevel.Network.Native.ObjectType.FenrevelComm)
                     .ToList()
                     .ForEach(c => _clientConfiguration.EndPoints.Remove(c));
                 _clientConfiguration.EndPoints.Add(endPoint);

@@ -129,7 +129,7 @@ namespace Fenrevel.RennoVex.ClientProtocol
         {
             // The flag picks between adding to and removing from the notify list; both count as
             // success only on a Success response.
-            var response = await Client.SendCommandAsync(_uri, _isSubscribed ? ObjectCommandId.AddNotifyList : ObjectCommandId.RemoveNotifyList).ConfigureAwait(false);
+            var response = await Client.SendCommandAsync(_uri, _isSubscribed ? ObjectCommandId.AddNotify : ObjectCommandId.RemoveNotify).ConfigureAwait(false);
             return response.IsSuccess && response.Body == CommandResponse.Success;
         }
     }

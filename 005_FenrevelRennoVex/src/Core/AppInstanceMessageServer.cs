@@ -45,7 +45,7 @@ namespace Fenrevel.RennoVex.Core
 
         public void Dispose()
         {
-            RemotingServices.Unmarshal(Proxy);
+            RemotingServices.Disconnect((MarshalByRefObject)RemotingServices.Unmarshal(Proxy));
             ChannelServices.UnregisterChannel(Channel);
         }
     }

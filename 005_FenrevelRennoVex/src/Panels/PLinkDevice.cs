@@ -17,7 +17,7 @@ namespace Fenrevel.RennoVex.Panels
         {
             _plinkDevice = plinkDevice;
             // Class A expanders get a fixed display name instead of the stored one.
-            Name = (_plinkDevice.DeviceHeader.DeviceType == PLinkDeviceType.ClassAExpander) ? "Class A Expander" : _plinkDevice.DeviceHeader.Name;
+            Name = (_plinkDevice.DeviceHeader.DeviceType == PLinkDeviceType.ClassACard) ? "Class A Expander" : _plinkDevice.DeviceHeader.Name;
             // An address of 0xFF is treated as unset and shown as 0.
             PLinkId = _plinkDevice.DeviceHeader.Address != 0xFF ? _plinkDevice.DeviceHeader.Address : 0;
             Type = _plinkDevice.DeviceHeader.DeviceType;
@@ -45,7 +45,7 @@ namespace Fenrevel.RennoVex.Panels
         {
             if (_plinkDevice.DeviceHeader.DeviceType == PLinkDeviceType.PadSystem)
             {
-                if (point.PointType != PadDevicePointType.eNone && point.Function != PadDevicePointFunction.Reserved)
+                if (point.PointType != PadDevicePointType.Unused && point.Function != PadDevicePointFunction.Unused)
                 {
                     return true;
                 }
@@ -54,7 +54,7 @@ namespace Fenrevel.RennoVex.Panels
                        point.PointType == PadDevicePointType.placeIn1rPLED1;
             }
 
-            return point.Function != PadDevicePointFunction.Reserved;
+            return point.Function != PadDevicePointFunction.Unused;
         }
     }
 }

@@ -94,14 +94,14 @@ namespace Fenrevel.RennoVex.Panels
 
             // With DHCP or BootP the alternate address is reported instead of the fixed local
             // address.
-            if (options.Flags.HasFlag(EthernetConfigurationFlags.useDHCP) || options.Flags.HasFlag(EthernetConfigurationFlags.useBootPLogic))
+            if (options.Flags.HasFlag(EthernetConfigurationFlags.DhcpEnabled) || options.Flags.HasFlag(EthernetConfigurationFlags.useBootPLogic))
             {
                 return new System.Net.IPAddress(options.AlternateIPAddress).ToString();
             }
 
             // Always true at this point, so the final empty return is reached only when options is
             // null.
-            if (!options.Flags.HasFlag(EthernetConfigurationFlags.useDHCP))
+            if (!options.Flags.HasFlag(EthernetConfigurationFlags.DhcpEnabled))
             {
                 return new System.Net.IPAddress(options.LocalIpAddress).ToString();
             }

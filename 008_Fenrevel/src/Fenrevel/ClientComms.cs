@@ -16,7 +16,7 @@ namespace Fenrevel { namespace Network { namespace Native
     {
         CommsInterface m_interface;
 
-        unsafe Fenrevel.Client.Client* m_Client;
+        unsafe FenrevelClient.Client* m_Client;
 
         SignalNotification onSignalUpdate;
 
@@ -71,8 +71,8 @@ namespace Fenrevel { namespace Network { namespace Native
             m_interface = cinterface;
             // Raw allocation of 1672 bytes; this size must match the one passed to delete in the
             // constructor and in Release.
-            Fenrevel.Client.Client* memory = Fenrevel.Client.Client.@new(1672ul);
-            Fenrevel.Client.Client* client = null;
+            FenrevelClient.Client* memory = FenrevelClient.Client.@new(1672ul);
+            FenrevelClient.Client* client = null;
             bool constructed = false;
             // If Construct throws, the finally block frees the raw memory so the failed
             // construction leaks nothing.
@@ -80,7 +80,7 @@ namespace Fenrevel { namespace Network { namespace Native
             {
                 if (memory != null)
                 {
-                    client = Fenrevel.Client.Client.Construct(memory, demoMode, studioClient);
+                    client = FenrevelClient.Client.Construct(memory, demoMode, studioClient);
                 }
                 // Also set when allocation returned null, so m_Client can stay null and every
                 // later use must allow for it.
@@ -90,7 +90,7 @@ namespace Fenrevel { namespace Network { namespace Native
             {
                 if (!constructed)
                 {
-                    Fenrevel.Client.Client.delete(memory, 1672ul);
+                    FenrevelClient.Client.delete(memory, 1672ul);
                 }
             }
             m_Client = client;
@@ -106,18 +106,18 @@ namespace Fenrevel { namespace Network { namespace Native
             // Holding the monitor keeps Service from running while the native client is destroyed.
             using (Lock guard = new Lock(this))
             {
-                Fenrevel.Client.Client* client = m_Client;
+                FenrevelClient.Client* client = m_Client;
                 if (client != null)
                 {
                     // The destructor runs before the memory is freed, with the same 1672-byte size
                     // as the allocation.
-                    Fenrevel.Client.Client.Destructor(client);
-                    Fenrevel.Client.Client.delete(client, 1672ul);
+                    FenrevelClient.Client.Destructor(client);
+                    FenrevelClient.Client.delete(client, 1672ul);
                 }
             }
         }
 
-        public unsafe Fenrevel.Client.Client* native()
+        public unsafe FenrevelClient.Client* native()
         {
             return m_Client;
         }

@@ -1,3 +1,4 @@
+using VeldaFen = Fenrevel.Network.Native;
 namespace Fenrevel { namespace Network { namespace Native
 {
     using System;

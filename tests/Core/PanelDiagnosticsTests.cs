@@ -1,0 +1,54 @@
+using System.Threading.Tasks;
+using Fenrevel.RennoVex.Core.Diagnostics;
+using Fenrevel.RennoVex.Core.PanelDiagnostics;
+using Xunit;
+using static Fenrevel.Tests.PanelFiles;
+
+namespace Fenrevel.Tests.Core
+{
+    public class PanelDiagnosticsTests
+    {
+        const int Port = 32101;
+
+        static async Task<DiagnosticStepResult[]> Run(string ipAddress, string userCode)
+        {
+            var workflow = new PanelDiagnosticsWorkflow(new PanelDiagnosticSettings(ipAddress, userCode, Port));
+            var results = new DiagnosticStepResult[workflow.StepCount];
+            for (int i = 0; i < workflow.StepCount; i++)
+                results[i] = await workflow.GetStep(i).RunAsync();
+            return results;
+        }
+
+        [Fact]
+        public async Task EachStepReachesThePanel()
+        {
+            using (var panel = new TftpServer())
+            using (new ProbeAnswerer(Port, "1234"))
+            {
+                panel.Serve(FileName("1234"), Write(Configuration(1, "127.0.0.1", "1234")));
+                var results = await Run("127.0.0.1", "1234");
+
+                Assert.All(results, r => Assert.Equal(DiagnosticStepResultSeverity.Success, r.Severity));
+                Assert.Equal("Connection is unsupervised", results[1].Details.PossibleCause);
+
+                // A code the panel does not know: no database, and the login is only supervised.
+                results = await Run("127.0.0.1", "9999");
+                Assert.Equal(("The panel IP address or user code is incorrect", "The IP address or user code used was incorrect."),
+                    (results[1].DiagnosticMessage, results[1].Details.PossibleCause));
+                Assert.Equal(DiagnosticStepResultSeverity.Warning, results[2].Severity);
+                Assert.Equal("The user code is incorrect or connection is in use.", results[2].DiagnosticMessage);
+            }
+        }
+
+        [Fact]
+        public async Task WhereNoPanelAnswersTheDatabaseTimesOutAndTheLoginFails()
+        {
+            var results = await Run("127.0.0.9", "1234");
+
+            Assert.Equal(DiagnosticStepResultSeverity.Failure, results[1].Severity);
+            Assert.Equal("The panel IP address is incorrect or UDP port 69 is blocked by the network.", results[1].DiagnosticMessage);
+            Assert.Equal(DiagnosticStepResultSeverity.Failure, results[2].Severity);
+            Assert.Equal("Unable to establish a connection to the panel.", results[2].Details.PossibleCause);
+        }
+    }
+}
