@@ -199,6 +199,11 @@ namespace Fenrevel.RennoVex.PanelImports.ViewModels
                 // its first panel is taken and no IP address is derived.
                 if (container.Buildings.Length == 1 && container.Buildings.First().Name == "Non-Networked Building")
                 {
+                    if (!ValidateImportDoesNotExceedPanelLimit(1))
+                    {
+                        return;
+                    }
+
                     configurations.Add(new PanelConfigurationWrapper(container.Buildings.First().Panels.First(), null, null));
                 }
                 else
@@ -221,7 +226,7 @@ namespace Fenrevel.RennoVex.PanelImports.ViewModels
                             var panel = building.Panels[i];
                             // Panels and Addresses are indexed in parallel, so each building must
                             // have at least as many addresses as panels.
-                            var ipAddress = await panel.GetStruct<PanelFlash.SystemOptions>().NetworkId.GetIPAddressFromNetworkAsync(building.Addresses[i].PanelIndex);
+                            var ipAddress = await panel.GetStruct<Fenrevel.Panels.Configuration.PanelFlash.SystemOptions>().NetworkId.GetIPAddressFromNetworkAsync(building.Addresses[i].PanelIndex);
 
                             configurations.Add(new PanelConfigurationWrapper(panel, null, ipAddress));
                         }

@@ -8,7 +8,7 @@ namespace Fenrevel.RennoVex.Wpf.Properties.Controls
 
 
         public PropertiesPaneType(PropertiesPaneViewModel viewModel)
-            : base(name: "properties") =>
+            : base(id: "properties") =>
             _viewModel = viewModel;
 
         protected override IPaneTitle GetTitle(string[] args) =>
