@@ -25,9 +25,22 @@ namespace Fenrevel.Link.Core
         public LicensedProducts Product { get; }
         public LicensedProductProperties ProductProperties { get; }
         public IEnumerable<string> CommandLine { get; }
-        AppView IAppController.View { get; }
-        AppCommands IAppController.Commands { get; }
-        IAppMessaging IAppController.Messaging { get; }
+        AppView IAppController.View { get; } = new AppView();
+        AppCommands IAppController.Commands { get; } = new AppCommands();
+        IAppMessaging IAppController.Messaging { get; } = new AppMessaging();
+
+        public AppController(IAppProcess process, LicensedProducts product, IEnumerable<string> commandLine)
+        {
+            _process = process;
+            Product = product;
+            ProductProperties = LicensedProductProperties.Get(product);
+            CommandLine = commandLine;
+            _components = new AppComponents(this);
+            _startActions = new ActionList();
+            _disposables = new DisposeList();
+            _commandLine = new AppCommandLine();
+            _disposables.Add(((IAppController)this).Messaging);
+        }
 
         void IAppProcess.Exit() => _process.Exit();
 
@@ -59,6 +72,8 @@ namespace Fenrevel.Link.Core
             _components.Add<T>();
             return this;
         }
+
+        public T GetComponent<T>() where T : IAppComponent => _components.Get<T>();
 
         /// <summary>
         /// Command-line handlers are cleared first so no routed call reaches components whose

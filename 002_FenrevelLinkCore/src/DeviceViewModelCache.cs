@@ -65,7 +65,7 @@ namespace Fenrevel.Link.Core
             {
                 // Root devices get no parent and become roots; everything else hangs under the
                 // first root.
-                DeviceViewModel device = _factory.Create(model, model.Type == DeviceType.Root ? null : _root.FirstOrDefault());
+                DeviceViewModel device = _factory.Create(model, model.Type == DeviceType.Link ? null : _root.FirstOrDefault());
                 // Devices whose Id is already cached are skipped, so repeated updates add only new
                 // devices.
                 if (Get(device.Id) == null)

@@ -130,10 +130,10 @@ namespace Fenrevel.Link.Core
             // For configuration map replies, the text of the response element is passed on as the
             // result.
             case Message.ConfigurationMapRequest.SaveSuccess:
-               ConfigurationRequestReceived?.Invoke(this, new ConfigurationMapResponse(messageXml.Descendants(Message.Response)?.FirstOrDefault()?.Value, isSuccessful: true));
+               ConfigurationRequestReceived?.Invoke(this, new ConfigurationMapResponse(messageXml.Descendants(Message.Response)?.FirstOrDefault()?.Value, success: true));
                break;
             case Message.ConfigurationMapRequest.SaveFailure:
-               ConfigurationRequestReceived?.Invoke(this, new ConfigurationMapResponse(messageXml.Descendants(Message.Response)?.FirstOrDefault()?.Value, isSuccessful: false));
+               ConfigurationRequestReceived?.Invoke(this, new ConfigurationMapResponse(messageXml.Descendants(Message.Response)?.FirstOrDefault()?.Value, success: false));
                break;
          }
       }

@@ -21,6 +21,7 @@ namespace Fenrevel.Link.Core
          {
             dialog.PromptCancellation();
             shutdown?.Invoke();
+            return false;
          }
 
          return true;

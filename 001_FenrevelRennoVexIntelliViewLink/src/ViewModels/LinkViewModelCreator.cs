@@ -19,13 +19,13 @@ namespace Fenrevel.RennoVex.IntelliViewLink.ViewModels
 
         /// <summary>
         /// The model is cast to Xml.Link, so this creator must only be given link devices; each
-        /// link view model gets the Remove device command.
+        /// link view model gets the Import device command.
         /// </summary>
-        public override DeviceViewModel Create(Device model, DeviceViewModel? parent) => new IntelliViewLinkViewModel((Xml.Link)model, _appCommands.Get(AppCommandId.Register), _appCommands.Get(AppCommandId.View))
+        public override DeviceViewModel Create(Device model, DeviceViewModel? parent) => new IntelliViewLinkViewModel((Xml.Link)model, _appCommands.Get(AppCommandId.Register), _appCommands.Get(AppCommandId.ViewLicense))
         {
             Commands =
             {
-                _deviceCommands.Get(DeviceCommandType.Remove)
+                _deviceCommands.Get(DeviceCommandType.Import)
             }
         };
     }

@@ -17,7 +17,7 @@ namespace Fenrevel.Link.Core.ViewModels
     /// </summary>
     public class PanelViewModel : DeviceViewModel
     {
-        public PanelViewModel(Panel panel, DeviceViewModel parent)
+        public PanelViewModel(Fenrevel.Link.Core.Xml.Panel panel, DeviceViewModel parent)
             : this(panel.Name, panel.SerialNumber, panel.IPAddress, panel.UserCode, panel.Port, parent)
         {
         }
@@ -83,9 +83,9 @@ namespace Fenrevel.Link.Core.ViewModels
         /// Builds the model from current, possibly uncommitted values. The port is passed as an
         /// invariant-culture string.
         /// </summary>
-        public virtual Panel AsPanel()
+        public virtual Fenrevel.Link.Core.Xml.Panel AsPanel()
         {
-            return new Panel(Name.CurrentValue, SerialNumber.CurrentValue, IPAddress.CurrentValue, UserCode.CurrentValue, PortNumber.CurrentValue.ToStringInvariant());
+            return new Fenrevel.Link.Core.Xml.Panel(Name.CurrentValue, SerialNumber.CurrentValue, IPAddress.CurrentValue, UserCode.CurrentValue, PortNumber.CurrentValue.ToStringInvariant());
         }
     }
 }

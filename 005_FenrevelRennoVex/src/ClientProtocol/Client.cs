@@ -175,7 +175,7 @@ namespace Fenrevel.RennoVex.ClientProtocol
                                 _lock.Lock(() => _filePaths?.ForEach(ClientComms.AddSpecialBlobPath));
                             },
                             _token),
-                    _token);
+                    _token).Unwrap();
         }
 
         /// <summary>

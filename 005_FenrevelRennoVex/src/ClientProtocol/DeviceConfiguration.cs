@@ -272,6 +272,42 @@ namespace Fenrevel.RennoVex.ClientProtocol
             get;
             set;
         }
+
+        /// <summary>
+        /// The server's own BACnet settings, sent as its global information. Addresses travel as
+        /// their four bytes in network order; no BBMD address gives 0.
+        /// </summary>
+        public MultipleInformationItem ToMultipleInformationItem()
+        {
+            return new MultipleInformationItem
+                   {
+                       ObjectItem = new ObjectListEntry
+                                    {
+                                        URI = Uri,
+                                        Type = ObjectType.BACnetServerHandler,
+                                        Name = Name
+                                    },
+                       InformationItem = new Information
+                                         {
+                                             MessageType = InformationType.BACnetGlobal,
+                                             BACnetGlobal = new InformationBACnetGlobal
+                                                            {
+                                                                ClientName = Name,
+                                                                ClientID = (uint)InstanceNumber,
+                                                                ClientPort = ClientPort,
+                                                                ClientAddress = ToAddress(IPAddress),
+                                                                BBMDAddress = ToAddress(BbmdAddress),
+                                                                BBMDPort = (uint)BbmdPort,
+                                                                BBMDTimeToLive = (uint)BbmdTimeToLive
+                                                            }
+                                         }
+                   };
+        }
+
+        private static uint ToAddress(string ipAddress)
+        {
+            return System.Net.IPAddress.TryParse(ipAddress, out var address) ? BitConverter.ToUInt32(address.GetAddressBytes(), 0) : 0;
+        }
     }
 
     public sealed class BacnetDeviceConfiguration

@@ -137,6 +137,7 @@ namespace Fenrevel { namespace Network { namespace Native
         BACnetObject = 1,
         BACnetDevice = 2,
         BACnetNotificatioNClass = 3,
+        BACnetGlobal = 4,
     }
 
     public enum MultipleInformationResponseType

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 namespace Fenrevel.Core.App
 {
@@ -18,14 +19,18 @@ namespace Fenrevel.Core.App
     public sealed class AppComponents
     {
         private readonly IAppComponent _controller;
+        private readonly Dictionary<Type, IAppComponent> _components = new Dictionary<Type, IAppComponent>();
 
         public AppComponents(IAppComponent controller) => _controller = controller;
 
         public void Add<T>() where T : IAppComponent
         {
             var component = (T)Activator.CreateInstance(typeof(T), _controller);
+            _components[typeof(T)] = component;
             component.Initialize();
         }
+
+        public T Get<T>() where T : IAppComponent => (T)_components[typeof(T)];
     }
 
     /// <summary>
