@@ -4,12 +4,12 @@ using System.Linq;
 using Fenrevel.Panels.Configuration;
 using Fenrevel.Panels.Configuration.PanelFlash;
 using Xunit;
+using static Fenrevel.Tests.PanelFiles;
 
 namespace Fenrevel.Tests.Panels
 {
     public class PanelConfigurationTests
     {
-        const string Gen2Application = "PFC4064 V.8.3";
         const string Gen1Application = "PFC6075 V.5.2";
 
         [Fact]
@@ -90,13 +90,6 @@ namespace Fenrevel.Tests.Panels
             Assert.Equal(UserProfiles.MaximumUserProfiles, alone.AllowedUsers.Count);
         }
 
-        static byte[] Write(params PanelConfiguration[] panels)
-        {
-            var stream = new MemoryStream();
-            new PanelConfigurationFileWriter().WriteToStream(stream, new PanelConfigurationFile(panels));
-            return stream.ToArray();
-        }
-
         /// <summary>
         /// A panel with records of each kind the serializer treats differently: converted between
         /// layouts or not, fixed size or sized by the header. Fields only the newer layout has are
@@ -161,11 +154,6 @@ namespace Fenrevel.Tests.Panels
             });
         }
 
-        static FlashHeader Header(FlashDataType type) => new FlashHeader { DataType = type };
-
-        static SoftwareAndVersion Software(string application) =>
-            new SoftwareAndVersion { Header = Header(FlashDataType.SoftwareAndVersion), ApplicationName = application };
-
         static SystemOptions Options(bool gen2)
         {
             var options = new SystemOptions();
@@ -208,15 +196,6 @@ namespace Fenrevel.Tests.Panels
             var target = new DialerTarget();
             target.Init();
             return target;
-        }
-
-        static UserProfiles Users(params string[] names)
-        {
-            var users = new UserProfiles { Header = Header(FlashDataType.UserProfile) };
-            users.Init();
-            for (int i = 0; i < names.Length; i++)
-                users.Profiles[i].Username = names[i];
-            return users;
         }
     }
 }
