@@ -23,7 +23,7 @@ namespace Fenrevel.Tests.Core
         public async Task EachStepReachesThePanel()
         {
             using (var panel = new TftpServer())
-            using (new ProbeAnswerer(Port, "1234"))
+            using (StandInProgram.ProbeAnswerer(Port, "1234"))
             {
                 panel.Serve(FileName("1234"), Write(Configuration(1, "127.0.0.1", "1234")));
                 var results = await Run("127.0.0.1", "1234");

@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Xml.Linq;
@@ -22,7 +21,7 @@ namespace Fenrevel.Tests.Link
     {
         readonly LinkDirectory _directory = new LinkDirectory(Path.Combine(Path.GetTempPath(), "link-" + Guid.NewGuid().ToString("N")));
         readonly string _troubles;
-        readonly int _processId;
+        readonly StandInProgram _service;
 
         public LinkServiceTests()
         {
@@ -32,22 +31,12 @@ namespace Fenrevel.Tests.Link
             new LinkSettings(new ConfigXml(_directory.ConfigXml)).Write(
                 new Fenrevel.RennoVex.IntelliViewLink.Xml.Link("Lobby link", "monitor@example.com", "pa55word"),
                 new[] { new Fenrevel.Link.Core.Xml.Panel("Panel 1", "SN1", "127.0.0.2", "1234", "32001"), new Fenrevel.Link.Core.Xml.Panel("Panel 2", "SN2", "127.0.0.3", "1234", "32001") });
-            var program = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LinkService.exe");
-            var arguments = $"\"{program}\" \"{_directory.ConfigXml.FullPath}\" --troubles \"{_troubles}\" --hostname link.example --instance 7 --address 10.1.1.5";
-            using (var process = Process.Start(new ProcessStartInfo("mono", arguments) { UseShellExecute = false, RedirectStandardOutput = true }))
-            {
-                _processId = process.Id;
-                process.StandardOutput.ReadLine();
-            }
+            _service = new StandInProgram("LinkService.exe", $"\"{_directory.ConfigXml.FullPath}\" --troubles \"{_troubles}\" --hostname link.example --instance 7 --address 10.1.1.5");
         }
 
         public void Dispose()
         {
-            using (var process = Process.GetProcessById(_processId))
-            {
-                process.Kill();
-                process.WaitForExit(5000);
-            }
+            _service.Dispose();
             Directory.Delete(_directory.FullPath, true);
         }
 

@@ -59,7 +59,7 @@ namespace Fenrevel.Tests.Wpf
         {
             const int port = 32111;
             using (var panel = new TftpServer())
-            using (new ProbeAnswerer(port, "1234"))
+            using (StandInProgram.ProbeAnswerer(port, "1234"))
             {
                 panel.Serve(FileName("1234"), Write(Configuration(1, "127.0.0.1", "1234")));
                 var workflow = new PanelDiagnosticsWorkflow(new PanelDiagnosticSettings("127.0.0.1", "1234", port));
