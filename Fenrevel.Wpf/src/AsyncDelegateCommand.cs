@@ -1,6 +1,5 @@
 using System;
 using System.Threading.Tasks;
-using System.Windows.Input;
 
 namespace Fenrevel.Wpf
 {
@@ -28,26 +27,11 @@ namespace Fenrevel.Wpf
     /// Starts an asynchronous operation with the command parameter as a T; a null parameter is
     /// passed as default(T).
     /// </summary>
-    public class AsyncDelegateCommand<T> : ICommand
+    public class AsyncDelegateCommand<T> : DelegateCommand<T>
     {
-        private readonly Func<T, Task> _execute;
-        private readonly Func<T, bool> _canExecute;
-
         public AsyncDelegateCommand(Func<T, Task> execute, Func<T, bool> canExecute = null)
+            : base(async parameter => await execute(parameter), canExecute)
         {
-            _execute = execute;
-            _canExecute = canExecute;
         }
-
-        public event EventHandler CanExecuteChanged;
-
-        public void RaiseCanExecuteChanged()
-        {
-            CanExecuteChanged?.Invoke(this, EventArgs.Empty);
-        }
-
-        public bool CanExecute(object parameter) => _canExecute?.Invoke((T)(parameter ?? default(T))) ?? true;
-
-        public async void Execute(object parameter) => await _execute((T)(parameter ?? default(T)));
     }
 }
