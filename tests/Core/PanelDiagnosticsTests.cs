@@ -33,10 +33,10 @@ namespace Fenrevel.Tests.Core
 
                 // A code the panel does not know: no database, and the login is only supervised.
                 results = await Run("127.0.0.1", "9999");
-                Assert.Equal(("The panel IP address or user code is incorrect", "The IP address or user code used was incorrect."),
+                Assert.Equal(("The IP address or user code used was incorrect.", "The panel IP address or user code is incorrect"),
                     (results[1].DiagnosticMessage, results[1].Details.PossibleCause));
                 Assert.Equal(DiagnosticStepResultSeverity.Warning, results[2].Severity);
-                Assert.Equal("The user code is incorrect or connection is in use.", results[2].DiagnosticMessage);
+                Assert.Equal("The user code is incorrect or connection is in use.", results[2].Details.PossibleCause);
             }
         }
 
@@ -46,9 +46,11 @@ namespace Fenrevel.Tests.Core
             var results = await Run("127.0.0.9", "1234");
 
             Assert.Equal(DiagnosticStepResultSeverity.Failure, results[1].Severity);
-            Assert.Equal("The panel IP address is incorrect or UDP port 69 is blocked by the network.", results[1].DiagnosticMessage);
+            Assert.Equal(("Unable to establish a connection with the panel at IP address 127.0.0.9",
+                "The panel IP address is incorrect or UDP port 69 is blocked by the network."),
+                (results[1].DiagnosticMessage, results[1].Details.PossibleCause));
             Assert.Equal(DiagnosticStepResultSeverity.Failure, results[2].Severity);
-            Assert.Equal("Unable to establish a connection to the panel.", results[2].Details.PossibleCause);
+            Assert.Equal("Unable to establish a connection to the panel.", results[2].DiagnosticMessage);
         }
     }
 }

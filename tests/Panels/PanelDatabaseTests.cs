@@ -43,13 +43,15 @@ namespace Fenrevel.Tests.Panels
             var keypad = Blank<Keypad>(FlashDataType.Keypad);
             keypad.DeviceHeader.DeviceType = PLinkDeviceType.LcdAnnunciator4X40;
             keypad.DeviceHeader.Name = "Lobby keypad";
+            var zones = new Zone { Header = Header(FlashDataType.Zone), ZoneData = new[] { new ZoneData { Name = "Spare" }, new ZoneData { Name = "Stairs", ZoneStyle = ZoneStyle.Alarm } } };
             using (var panel = new TftpServer("127.0.0.2"))
             {
-                panel.Serve(FileName("1234"), Write(Configuration(1, "127.0.0.2", "1234", keypad)));
+                panel.Serve(FileName("1234"), Write(Configuration(1, "127.0.0.2", "1234", keypad, zones)));
 
                 var wrapper = new PanelConfigurationWrapper(await _retriever.FromNetworkAsync("1234", "127.0.0.2"));
                 Assert.Equal(("Panel 1", "SN1", "127.0.0.2", "1234", 32001), (wrapper.Name, wrapper.SerialNumber, wrapper.IPAddress, wrapper.UserCode, wrapper.PortNumber));
                 Assert.Equal(new[] { "Lobby keypad" }, wrapper.PLinkDevices.Select(d => d.Name));
+                Assert.Equal(new[] { ("Stairs", 1) }, wrapper.Zones.Select(z => (z.Name, z.Number)));
 
                 Assert.Null(await _retriever.FromNetworkAsync("9999", "127.0.0.2"));
                 Assert.Equal(DBMode.Valid, (await DBFetcher.GetDBStatusFromNetwork("1234", "127.0.0.2")).DbMode);

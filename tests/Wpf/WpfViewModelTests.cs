@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Specialized;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -116,8 +117,10 @@ namespace Fenrevel.Tests.Wpf
             var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "sets-" + Guid.NewGuid().ToString("N"))).FullName;
             FilePath In(string name) => new FilePath(Path.Combine(folder, name));
             string Header(string name) => Encoding.ASCII.GetString(File.ReadAllBytes(In(name).FullPath), 0, 4);
+            var culture = CultureInfo.CurrentUICulture;
             try
             {
+                CultureInfo.CurrentUICulture = new CultureInfo("en-US");
                 var icons = new IconSet().ToList();
                 var recordings = new AudioSet().ToList();
                 Assert.All(icons, i => Assert.True(i.Save(In(i.DefaultFileName), false)));
@@ -134,6 +137,7 @@ namespace Fenrevel.Tests.Wpf
             }
             finally
             {
+                CultureInfo.CurrentUICulture = culture;
                 Directory.Delete(folder, true);
             }
         }

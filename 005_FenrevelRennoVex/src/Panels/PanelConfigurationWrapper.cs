@@ -45,7 +45,7 @@ namespace Fenrevel.RennoVex.Panels
                 .GetStruct<Zone>()?
                 .ZoneData ?? Enumerable.Empty<ZoneData>().ToArray();
             Zones = zones
-                .Where(z => z.ZoneStyle == ZoneStyle.ZsZoneUsed)
+                .Where(z => z.ZoneStyle != ZoneStyle.Unused)
                 .Select(z => new ZoneDevice(z, Array.IndexOf(zones, z)))
                 .ToList();
 }

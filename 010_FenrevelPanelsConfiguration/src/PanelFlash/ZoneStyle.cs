@@ -41,10 +41,5 @@ namespace Fenrevel.Panels.Configuration.PanelFlash {
         AlertTornado         = 251,
         AlertProcess         = 252,
         AlertSecurity        = 253,
-        /// <summary>
-        /// A name other parts of the program use; no stored style has it, so it takes a number no
-        /// other member uses.
-        /// </summary>
-        ZsZoneUsed           = 254,
     }
 }

@@ -78,12 +78,12 @@ namespace Fenrevel.RennoVex.Core.PanelDiagnostics
                     break;
             }
 
-            var diagnosticMessage = new DiagnosticStepResultDetails(possibleCause, recommendedActions);
+            var diagnosticMessage = new DiagnosticStepResultDetails(message, recommendedActions);
             // Supervised is the only non-success mode reported as a warning, so the workflow can
             // still be read as working.
             return result == ProbeMode.Supervised
-                ? DiagnosticStepResult.Warn(message, diagnosticMessage)
-                : DiagnosticStepResult.Fail(message, diagnosticMessage);
+                ? DiagnosticStepResult.Warn(possibleCause, diagnosticMessage)
+                : DiagnosticStepResult.Fail(possibleCause, diagnosticMessage);
         }
     }
 }

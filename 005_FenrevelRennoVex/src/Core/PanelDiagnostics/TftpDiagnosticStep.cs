@@ -66,7 +66,7 @@ namespace Fenrevel.RennoVex.Core.PanelDiagnostics
             }
 
             // Status values with no case reach this line with null texts and still fail.
-            return DiagnosticStepResult.Fail(message, new DiagnosticStepResultDetails(possibleCause, recommendedActions));
+            return DiagnosticStepResult.Fail(possibleCause, new DiagnosticStepResultDetails(message, recommendedActions));
         }
     }
 }
