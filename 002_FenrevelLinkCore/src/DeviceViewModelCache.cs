@@ -40,17 +40,23 @@ namespace Fenrevel.Link.Core
             // The flag suppresses collection-change handling while this method adds to the tree
             // itself, so devices are not indexed twice.
             _isUpdating = true;
-            foreach (var panelWrapper in panelData)
+            try
             {
-                // Each panel is parented to the first root device, if any. Duplicate Ids throw in
-                // AddInternal.
-                DeviceViewModel device = DeviceViewModelFactory.Create(panelWrapper, _root.FirstOrDefault());
-                AddInternal(device);
-                devices.Add(device);
-                _root.FirstOrDefault()?.Devices.Add(device);
+                foreach (var panelWrapper in panelData)
+                {
+                    // Each panel is parented to the first root device, if any. Duplicate Ids throw in
+                    // AddInternal.
+                    DeviceViewModel device = DeviceViewModelFactory.Create(panelWrapper, _root.FirstOrDefault());
+                    AddInternal(device);
+                    devices.Add(device);
+                    _root.FirstOrDefault()?.Devices.Add(device);
+                }
+            }
+            finally
+            {
+                _isUpdating = false;
             }
 
-            _isUpdating = false;
             // Handlers are attached only after the flag is cleared, so later user edits are
             // tracked.
             devices.ForEach(Attach);
@@ -160,9 +166,9 @@ namespace Fenrevel.Link.Core
 
         bool ICollection<DeviceViewModel>.Remove(DeviceViewModel item)
         {
-            // Reports whether the item was a root, but the item is never taken out of the root
-            // list.
-            bool result = _root.Contains(item);
+            // Reports whether the item was cached; a removed root is taken out of the root list.
+            bool result = _devices.ContainsKey(item.Id);
+            _root.Remove(item);
             RemoveInternal(item.Flatten(d => d.Devices).ToList());
             return result;
         }

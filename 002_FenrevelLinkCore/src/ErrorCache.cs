@@ -56,6 +56,11 @@ namespace Fenrevel.Link.Core
 
       #region ICollection<DeviceStatus> Members
 
+      /// <summary>
+      /// Gets the number of statuses in the cache.
+      /// </summary>
+      public new int Count => _errors.Count;
+
       bool ICollection<DeviceStatus>.IsReadOnly => false;
 
       bool ICollection<DeviceStatus>.Contains(DeviceStatus item)
@@ -133,9 +138,10 @@ namespace Fenrevel.Link.Core
       /// <param name="device">The device.</param>
       public void Remove(DeviceViewModel device)
       {
-         // Matches by ID prefix, case-insensitive, so device "1" also matches keys starting "10"
-         // or "12". Raises no change events and does not update the devices' error lists.
-         _errors.Keys.Where((k) => k.StartsWith(device.Id, StringComparison.OrdinalIgnoreCase)).ToList().ForEach((key) => _errors.Remove(key));
+         // Matches the device's ID before the key's separator, case-insensitive, so device "1"
+         // does not match the keys of device "10".
+         _errors.Keys.Where((k) => k.StartsWith(device.Id + " ", StringComparison.OrdinalIgnoreCase)).ToList().ForEach((key) => Remove(_errors[key]));
+         SendErrorUpdate();
       }
 
       /// <summary>

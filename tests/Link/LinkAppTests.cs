@@ -160,6 +160,9 @@ namespace Fenrevel.Tests.Link
             _messaging.SaveRequested();
             Assert.Equal(new[] { "127.0.0.2", "127.0.0.3" }, _settings.Devices.OfType<Fenrevel.Link.Core.Xml.Panel>().Select(p => p.IPAddress));
 
+            // The same panels a second time are refused, and later edits are still indexed.
+            Assert.ThrowsAny<ArgumentException>(() => import.Execute(null));
+
             // What the delete command does once the user confirms.
             var first = link.Devices.First();
             link.Devices.Remove(first);

@@ -27,10 +27,10 @@ namespace Fenrevel.Tests.Link
         {
             Environment.SetEnvironmentVariable(IpcComClient.PortSetting, "47901");
             _troubles = Path.Combine(_directory.FullPath, "troubles.txt");
-            File.WriteAllText(_troubles, "SN2 Panel not responding");
+            File.WriteAllText(_troubles, "SN12 Panel not responding");
             new LinkSettings(new ConfigXml(_directory.ConfigXml)).Write(
                 new Fenrevel.RennoVex.IntelliViewLink.Xml.Link("Lobby link", "monitor@example.com", "pa55word"),
-                new[] { new Fenrevel.Link.Core.Xml.Panel("Panel 1", "SN1", "127.0.0.2", "1234", "32001"), new Fenrevel.Link.Core.Xml.Panel("Panel 2", "SN2", "127.0.0.3", "1234", "32001") });
+                new[] { new Fenrevel.Link.Core.Xml.Panel("Panel 1", "SN1", "127.0.0.2", "1234", "32001"), new Fenrevel.Link.Core.Xml.Panel("Panel 2", "SN12", "127.0.0.3", "1234", "32001") });
             _service = new StandInProgram("LinkService.exe", $"\"{_directory.ConfigXml.FullPath}\" --troubles \"{_troubles}\" --hostname link.example --instance 7 --address 10.1.1.5");
         }
 
@@ -70,14 +70,25 @@ namespace Fenrevel.Tests.Link
             using (var client = new IpcComClient(ProductType.IntelliViewLink))
             {
                 errors.Merge(SystemStatusResponse.Parse(Request(client, "<request method=\"Status\" />")).SelectMany(s => s.Statuses));
-                Assert.Equal("Panel not responding", devices.Get("SN2").Errors.Single().Message);
+                Assert.Equal("Panel not responding", devices.Get("SN12").Errors.Single().Message);
                 Assert.Empty(devices.Get("SN1").Errors);
                 Assert.Equal("link.example", ((LinkViewModel)devices.Get("1")).Hostname);
+                Assert.True(trayError);
+                Assert.Single(errors.ToList());
+
+                // Removing a device takes only its own troubles, from the device and the tray.
+                errors.Remove(devices.Get("SN1"));
+                Assert.Single(devices.Get("SN12").Errors);
+                errors.Remove(devices.Get("SN12"));
+                Assert.Empty(devices.Get("SN12").Errors);
+                Assert.False(trayError);
+                File.WriteAllText(_troubles, "SN12 Panel not responding");
+                errors.Merge(SystemStatusResponse.Parse(Request(client, "<request method=\"Status\" />")).SelectMany(s => s.Statuses));
                 Assert.True(trayError);
 
                 File.WriteAllText(_troubles, string.Empty);
                 errors.Merge(SystemStatusResponse.Parse(Request(client, "<request method=\"Status\" />")).SelectMany(s => s.Statuses));
-                Assert.Empty(devices.Get("SN2").Errors);
+                Assert.Empty(devices.Get("SN12").Errors);
                 Assert.Empty(errors);
                 Assert.False(trayError);
             }
