@@ -13,6 +13,8 @@ namespace Fenrevel.Panel.Tftp
     {
         byte[] result;
         bool done;
+        int request;
+        readonly object _lock = new object();
         readonly string _ipOrHostAddress;
         public TftpClient(string ipOrHostAddress, int port)
         {
@@ -60,28 +62,43 @@ namespace Fenrevel.Panel.Tftp
 
         /// <summary>
         /// Clears the previous outcome before the thread starts, so Service reports false until
-        /// this fetch ends.
+        /// this fetch ends; an earlier fetch still running no longer sets the outcome.
         /// </summary>
         public void Start(string requestName)
         {
-            done = false;
-            result = null;
+            int current;
+            lock (_lock)
+            {
+                done = false;
+                result = null;
+                current = ++request;
+            }
             new System.Threading.Thread(() =>
             {
                 var op = Networking.Tftp.Client.CreateGet(string.Format(CultureInfo.InvariantCulture, "{0}:{1}", _ipOrHostAddress, Port), requestName);
+                var success = op.Execute();
 
-                if (op.Execute())
+                lock (_lock)
                 {
-                    result = op.Content;
+                    if (current == request)
+                    {
+                        if (success)
+                        {
+                            result = op.Content;
+                        }
+                        // Set whether or not the get succeeded; a failed fetch leaves result null.
+                        done = true;
+                    }
                 }
-                // Set whether or not the get succeeded; a failed fetch leaves result null.
-                done = true;
             }).Start();
         }
 
         public bool Service()
         {
-            return done;
+            lock (_lock)
+            {
+                return done;
+            }
         }
 
         /// <summary>
@@ -90,9 +107,12 @@ namespace Fenrevel.Panel.Tftp
         /// </summary>
         public byte[] Success()
         {
-            var ret = result;
-            result = null;
-            return ret;
+            lock (_lock)
+            {
+                var ret = result;
+                result = null;
+                return ret;
+            }
         }
     }
 }

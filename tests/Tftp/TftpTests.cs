@@ -51,6 +51,15 @@ namespace Fenrevel.Tests.Tftp
                     Thread.Sleep(10);
                 Assert.Equal(Content, client.Success());
                 Assert.Null(client.Success());
+
+                // A fetch started over an unfinished one gives only the later fetch's outcome.
+                var large = new byte[1 << 20];
+                server.Serve("large.bin", large);
+                client.Start("missing.bin");
+                client.Start("large.bin");
+                while (!client.Service())
+                    Thread.Sleep(10);
+                Assert.Equal(large, client.Success());
             }
         }
 
