@@ -181,6 +181,17 @@ namespace Fenrevel.Tests.Comms
         }
 
         [Fact]
+        public async Task AConnectionAddedBesideEndpointsWithoutAUriIsConfigured()
+        {
+            using (var client = new Client("/Other", "Other", true, false, CancellationToken.None))
+            {
+                await client.ConnectAsync(new[] { new ObjectUriEndPoint(null, ObjectType.Switch, 32001, "127.0.0.4") }, new ObjectConfiguration[0]);
+                await client.AddConnectionAsync(new ObjectUriEndPoint("/Cloud", ObjectType.FenrevelComm, 32001, "127.0.0.5"));
+                Assert.Contains("/Cloud", (await client.GetLocalConfigurationAsync()).Body.Routes.Select(r => (string)r.UriPrefix));
+            }
+        }
+
+        [Fact]
         public async Task VersionAndInformationComeFromTheDeviceAsked()
         {
             var client = await _network.ConnectedAsync();

@@ -1,3 +1,7 @@
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
 using System.Threading.Tasks;
 using Fenrevel.RennoVex.Core.Diagnostics;
 using Fenrevel.RennoVex.Core.PanelDiagnostics;
@@ -51,6 +55,24 @@ namespace Fenrevel.Tests.Core
                 (results[1].DiagnosticMessage, results[1].Details.PossibleCause));
             Assert.Equal(DiagnosticStepResultSeverity.Failure, results[2].Severity);
             Assert.Equal("Unable to establish a connection to the panel.", results[2].DiagnosticMessage);
+
+            // Something that is not a panel answers on the port.
+            var listener = new TcpListener(IPAddress.Loopback, Port);
+            listener.Start();
+            var answer = Task.Run(() =>
+            {
+                using (var client = listener.AcceptTcpClient())
+                {
+                    var stream = client.GetStream();
+                    new StreamReader(stream).ReadLine();
+                    var hello = Encoding.ASCII.GetBytes("HELLO\n");
+                    stream.Write(hello, 0, hello.Length);
+                }
+            });
+            var login = await new PanelDiagnosticsWorkflow(new PanelDiagnosticSettings("127.0.0.1", "1234", Port)).GetStep(2).RunAsync();
+            await answer;
+            listener.Stop();
+            Assert.Equal("Established a connection to IP Address 127.0.0.1. Connection was not a Fenrevel panel.", login.DiagnosticMessage);
         }
     }
 }

@@ -54,6 +54,7 @@ namespace Fenrevel.Tests.Panels
                 Assert.Equal(new[] { ("Stairs", 1) }, wrapper.Zones.Select(z => (z.Name, z.Number)));
 
                 Assert.Null(await _retriever.FromNetworkAsync("9999", "127.0.0.2"));
+                Assert.Equal(string.Empty, new PanelConfigurationWrapper(null).UserCode);
                 Assert.Equal(DBMode.Valid, (await DBFetcher.GetDBStatusFromNetwork("1234", "127.0.0.2")).DbMode);
                 Assert.Equal(DBMode.Inaccessible, (await DBFetcher.GetDBStatusFromNetwork("9999", "127.0.0.2")).DbMode);
             }

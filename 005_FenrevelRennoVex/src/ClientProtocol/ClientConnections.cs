@@ -67,25 +67,20 @@ namespace Fenrevel.RennoVex.ClientProtocol
                 {
                     foreach (var endPoint2 in incompleteEndPoints)
                     {
-                        // The match uses the type and address of the added endpoint, not of each
-                        // incomplete one, so every incomplete endpoint is given the same route's
-                        // prefix.
-                        var route2 = response.Body.Routes.FirstOrDefault(r => r.Type == endPoint.Type && r.IPOrNetBIOSName == endPoint.IPAddress);
+                        // Each incomplete endpoint is given the prefix of the route with its own
+                        // type and address.
+                        var route2 = response.Body.Routes.FirstOrDefault(r => r.Type == endPoint2.Type && r.IPOrNetBIOSName == endPoint2.IPAddress);
 
                         if (route2 != null)
                         {
                             endPoint2.Uri = route2.UriPrefix;
                         }
                     }
-
-                    // After a successful lookup the added endpoint is never merged and no
-                    // reconfiguration is sent.
-                    return;
                 }
             }
 
             // When the same endpoint is already present, nothing changes and no reconfiguration is
-            // sent.
+            // sent; otherwise the reconfiguration also carries the prefixes learned above.
             var route = _clientConfiguration.EndPoints.FirstOrDefault(r => r.Type == endPoint.Type && (string)r.Uri == endPoint.Uri.ToString() && r.IPAddress == endPoint.IPAddress);
 
             if (route == null)

@@ -80,27 +80,38 @@ namespace Fenrevel.RennoVex.ClientProtocol
                 _isConfiguring = true;
             }
 
-            while(token.IsCancellationRequested == false && _steps.Count > 0)
+            try
             {
-                // Peek, not Dequeue: a failed step stays at the head and is retried on the next
-                // loop or the next call.
-                var step = _steps.Peek();
-
-                if(await step.ExecuteAsync().ConfigureAwait(false))
+                while(token.IsCancellationRequested == false && _steps.Count > 0)
                 {
-                    _steps.Dequeue();
-                }
+                    // Peek, not Dequeue: a failed step stays at the head and is retried on the next
+                    // loop or the next call.
+                    var step = _steps.Peek();
 
+                    if(await step.ExecuteAsync().ConfigureAwait(false))
+                    {
+                        _steps.Dequeue();
+                    }
+
+                    lock(_lock)
+                    {
+                        // Clears the flag when the connection drops so that a later connect can run
+                        // the remaining steps.
+                        _isConfiguring = IsConnected;
+
+                        if(_isConfiguring == false)
+                        {
+                            break;
+                        }
+                    }
+                }
+            }
+            finally
+            {
+                // A cancelled or failed run lets a later call run the remaining steps.
                 lock(_lock)
                 {
-                    // Clears the flag when the connection drops so that a later connect can run
-                    // the remaining steps.
-                    _isConfiguring = IsConnected;
-
-                    if(_isConfiguring == false)
-                    {
-                        break;
-                    }
+                    _isConfiguring = false;
                 }
             }
         }

@@ -23,11 +23,14 @@ namespace Fenrevel.RennoVex.Panels
         }
 
         /// <summary>
-        /// This fetcher is never disposed here, unlike the one used for file reads.
+        /// The fetcher is disposed when the network fetch finishes, as the one used for file reads.
         /// </summary>
-        public Task<BuildingContainer> FromNetworkAsync(INetworkFeedback feedback, string userCode, string ip)
+        public async Task<BuildingContainer> FromNetworkAsync(INetworkFeedback feedback, string userCode, string ip)
         {
-            return new DBFetcher().GetDBFromNetwork(feedback, userCode, ip);
+            using (var fetcher = new DBFetcher())
+            {
+                return await fetcher.GetDBFromNetwork(feedback, userCode, ip);
+            }
         }
 
 

@@ -68,18 +68,18 @@ namespace Fenrevel.RennoVex.Panels
 
         /// <summary>
         /// Prefers a user allowed for the remote application, then one allowed on the panel bus,
-        /// else an empty string. Needs a configuration: a null one throws here.
+        /// else an empty string, as with no configuration.
         /// </summary>
         private string GetUserCode()
         {
-            var user = _configuration.AllowedUsers.FirstOrDefault(u => u.AccessFlags.HasFlag(UserProfileAccessFlags.ALLOWED_FOR_REMOTE2_APPLICATION));
+            var user = _configuration?.AllowedUsers.FirstOrDefault(u => u.AccessFlags.HasFlag(UserProfileAccessFlags.ALLOWED_FOR_REMOTE2_APPLICATION));
 
             if (user != null)
             {
                 return user.UserCode;
             }
 
-            return _configuration.AllowedUsers.FirstOrDefault(u => u.AccessFlags.HasFlag(UserProfileAccessFlags.ALLOWED_FOR_PANELBUS))?.UserCode ?? string.Empty;
+            return _configuration?.AllowedUsers.FirstOrDefault(u => u.AccessFlags.HasFlag(UserProfileAccessFlags.ALLOWED_FOR_PANELBUS))?.UserCode ?? string.Empty;
         }
 
 

@@ -16,9 +16,9 @@ namespace Fenrevel.Native
     {
         /// <summary>No connection could be made.</summary>
         Error,
-        /// <summary>Something answered on the port, but not a Fenrevel panel.</summary>
-        Version,
         /// <summary>A Fenrevel panel answered with a protocol this probe does not speak.</summary>
+        Version,
+        /// <summary>Something answered on the port, but not a Fenrevel panel.</summary>
         Key,
         Supervised,
         Unsupervised
@@ -62,9 +62,9 @@ namespace Fenrevel.Native
 
                 var words = reply?.Split(' ');
                 if (words == null || words.Length != 3 || words[0] != Greeting)
-                    return ProbeMode.Version;
-                if (words[1] != Protocol)
                     return ProbeMode.Key;
+                if (words[1] != Protocol)
+                    return ProbeMode.Version;
                 return words[2] == "UNSUPERVISED" ? ProbeMode.Unsupervised : ProbeMode.Supervised;
             }
         }

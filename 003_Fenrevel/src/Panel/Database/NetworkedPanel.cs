@@ -136,6 +136,7 @@ namespace Fenrevel.Panel.Database {
         /// <see cref="DBFetcher"/> object.
         /// </summary>
         public void Dispose() {
+            _pool?.Dispose();
         }
         #endregion
 

@@ -43,14 +43,14 @@ namespace Fenrevel.RennoVex.Core.PanelDiagnostics
 
                 // The Key and Version cases are told apart only by the case label, so keep each
                 // text paired with its mode when editing.
-                case ProbeMode.Key:
+                case ProbeMode.Version:
                     possibleCause = $"The Fenrevel fire panel at {_ipAddress} is incompatible with this version of software.";
                     message = "The Fenrevel fire panel is not the correct version.";
                     recommendedActions = "1. Verify that the panel is at version 6.00 or higher. If not, upgrade the panel firmware.";
                     break;
 
                 // Communications worked, but did not reach the PC Connect handler
-                case ProbeMode.Version:
+                case ProbeMode.Key:
                     possibleCause = $"Established a connection to IP Address {_ipAddress}. Connection was not a Fenrevel panel.";
                     message = "The IP address configured is incorrect.";
                     recommendedActions = $"1. Verify the IP address configured in the panel is {_ipAddress}. If necessary, reconfigure the panel or the panel IP address in the Studio.{Environment.NewLine}";
