@@ -70,6 +70,9 @@ namespace Fenrevel.Tests.Wpf
         {
             var file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".Fenrevel_cfg");
             File.WriteAllBytes(file, Write(Configuration(1, "127.0.0.5", "1234", Networked("127.0.0.5", "127.0.0.6")), Configuration(2, "127.0.0.6", "1234")));
+            var singles = new[] { Path.ChangeExtension(file, "5.Fenrevel_cfg"), Path.ChangeExtension(file, "6.Fenrevel_cfg") };
+            File.WriteAllBytes(singles[0], Write(Configuration(5, "127.0.0.8", "1234")));
+            File.WriteAllBytes(singles[1], Write(Configuration(6, "127.0.0.9", "1234")));
             try
             {
                 using (var panel = new TftpServer("127.0.0.2"))
@@ -109,11 +112,24 @@ namespace Fenrevel.Tests.Wpf
                     Assert.True(imports.SaveCommand.Execute());
                     Assert.Equal(new[] { ("Panel 1", "SN1", "127.0.0.5", "1234"), ("Panel 2", "SN2", "127.0.0.6", "1234"), ("Panel 3", "SN3", "127.0.0.2", "4321") },
                         imports.Result.Select(p => (p.Name, p.SerialNumber, p.IPAddress, p.UserCode)));
+
+                    // A removed panel frees a slot; of two single panel files only the first fits,
+                    // and the commands are told of both changes.
+                    var changes = 0;
+                    imports.AddSinglePanelCommand.CanExecuteChanged += (s, e) => changes++;
+                    imports.RemoveCommand.Execute(imports.Panels.Last());
+                    Assert.Equal(1, changes);
+                    Assert.True(imports.AddSinglePanelCommand.CanExecute(null));
+                    imports.DropCommand.Execute(singles);
+                    await Until(() => changes == 2);
+                    Assert.Equal(2, refused);
+                    Assert.Equal(new[] { "SN1", "SN2", "SN5" }, imports.Panels.Select(p => p.SerialNumber));
                 }
             }
             finally
             {
                 File.Delete(file);
+                singles.ForEach(File.Delete);
             }
         }
 

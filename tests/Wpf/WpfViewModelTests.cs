@@ -120,7 +120,8 @@ namespace Fenrevel.Tests.Wpf
             var culture = CultureInfo.CurrentUICulture;
             try
             {
-                CultureInfo.CurrentUICulture = new CultureInfo("en-US");
+                // A culture without resources of its own falls back to the bundled ones.
+                CultureInfo.CurrentUICulture = new CultureInfo("fr-FR");
                 var icons = new IconSet().ToList();
                 var recordings = new AudioSet().ToList();
                 Assert.All(icons, i => Assert.True(i.Save(In(i.DefaultFileName), false)));

@@ -14,15 +14,20 @@ namespace Fenrevel.RennoVex.Wpf
         public IEnumerator<IAudioSetAudio> GetEnumerator()
         {
             var rm = new ResourceManager("Fenrevel.RennoVex.Wpf.Resources.AudioSets.Default.Resources", typeof(AudioSet).Assembly);
-            // Passing false for tryParents loads only the resource set for the current UI culture.
-            foreach (DictionaryEntry entry in rm.GetResourceSet(CultureInfo.CurrentUICulture, true, false))
+            // A culture without resources of its own falls back to its parents' resource set.
+            try
             {
-                var key = entry.Key.ToString();
-                yield return new AudioSetAudio(key, StreamConversion.ToByteArray((Stream)entry.Value));
+                foreach (DictionaryEntry entry in rm.GetResourceSet(CultureInfo.CurrentUICulture, true, true))
+                {
+                    var key = entry.Key.ToString();
+                    yield return new AudioSetAudio(key, StreamConversion.ToByteArray((Stream)entry.Value));
+                }
             }
-            // Reached only when the enumeration runs to its end; breaking out early skips the
-            // release.
-            rm.ReleaseAllResources();
+            finally
+            {
+                // Also reached when the caller stops enumerating early.
+                rm.ReleaseAllResources();
+            }
         }
 
         IEnumerator IEnumerable.GetEnumerator()

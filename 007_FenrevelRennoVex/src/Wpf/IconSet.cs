@@ -14,13 +14,19 @@ namespace Fenrevel.RennoVex.Wpf
         public IEnumerator<IIconSetIcon> GetEnumerator()
         {
             var rm = new ResourceManager("Fenrevel.RennoVex.Wpf.Resources.IconSets.Default.Resources", typeof(IconSet).Assembly);
-            foreach (DictionaryEntry entry in rm.GetResourceSet(CultureInfo.CurrentUICulture, true, false))
+            try
             {
-                yield return new IconSetIcon(entry.Key.ToString(), (Bitmap)entry.Value);
+                foreach (DictionaryEntry entry in rm.GetResourceSet(CultureInfo.CurrentUICulture, true, true))
+                {
+                    yield return new IconSetIcon(entry.Key.ToString(), (Bitmap)entry.Value);
+                }
             }
-            // Resources are released only after a full enumeration, which also leaves the yielded
-            // bitmaps' lifetime to the consumer.
-            rm.ReleaseAllResources();
+            finally
+            {
+                // Resources are released also when the caller stops early; the yielded bitmaps'
+                // lifetime is left to the consumer.
+                rm.ReleaseAllResources();
+            }
         }
 
         IEnumerator IEnumerable.GetEnumerator()

@@ -40,7 +40,11 @@ namespace Fenrevel.RennoVex.PanelImports.ViewModels
             BrowseCommand = new AsyncDelegateCommand(BrowseAsync, CanAdd);
             DropCommand = new AsyncDelegateCommand<IEnumerable<string>>(DropAsync, _ => CanAdd());
             SaveCommand = new DelegatePredicateCommand(Save);
-            RemoveCommand = new DelegateCommand<PanelImportViewModel>(panel => Panels.Remove(panel));
+            RemoveCommand = new DelegateCommand<PanelImportViewModel>(panel =>
+            {
+                Panels.Remove(panel);
+                RaiseCommandChanged();
+            });
 
             // Any completed import changes the panel count, so the add commands must re-query
             // CanAdd to disable themselves at the limit.
@@ -201,7 +205,7 @@ namespace Fenrevel.RennoVex.PanelImports.ViewModels
                 {
                     if (!ValidateImportDoesNotExceedPanelLimit(1))
                     {
-                        return;
+                        break;
                     }
 
                     configurations.Add(new PanelConfigurationWrapper(container.Buildings.First().Panels.First(), null, null));
@@ -216,7 +220,7 @@ namespace Fenrevel.RennoVex.PanelImports.ViewModels
                             .ToList()
                             .Count))
                     {
-                        return;
+                        break;
                     }
 
                     foreach (var building in container.Buildings)
@@ -238,7 +242,7 @@ namespace Fenrevel.RennoVex.PanelImports.ViewModels
                 if (configurations.Count == 0)
                 {
                     Error?.Invoke(this, Fenrevel.Localization.Resources.The_file_placeholder0_could_not_be_read.FormatCurrentCulture(file.FullPath));
-                    return;
+                    break;
                 }
 
                 foreach (var configuration in configurations)
@@ -252,8 +256,8 @@ namespace Fenrevel.RennoVex.PanelImports.ViewModels
                 }
             }
 
-            // Raised only when at least one panel was actually added, so a run where every panel
-            // was rejected leaves the commands unchanged.
+            // Raised only when at least one panel was actually added, also when a later file ended
+            // the load, so a run where every panel was rejected leaves the commands unchanged.
             if (hasImported)
             {
                 ImportCompleted?.Invoke(this, EventArgs.Empty);
