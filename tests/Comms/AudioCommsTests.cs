@@ -23,6 +23,16 @@ namespace Fenrevel.Tests.Comms
                 audio.Service();
                 audio.Service();
                 Assert.Equal(1, audioInterface.PlayDoneCount);
+
+                // Released once more and used after, nothing is freed or reached twice.
+                audio.Dispose();
+                audio.Dispose();
+                audio.Service();
+                audio.Stop();
+                Assert.False(audio.IsRunning());
+                client.ClientComms.Dispose();
+                client.ClientComms.Dispose();
+                client.ClientComms.Service();
             }
         }
 

@@ -43,13 +43,16 @@ namespace Fenrevel { namespace Network { namespace Native
         /// </summary>
         public unsafe void Stop()
         {
-            m_Audio->Stop();
+            if (m_Audio != null)
+            {
+                m_Audio->Stop();
+            }
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool IsRunning()
         {
-            return m_Audio->IsRunning();
+            return m_Audio != null && m_Audio->IsRunning();
         }
 
         /// <summary>
@@ -65,6 +68,8 @@ namespace Fenrevel { namespace Network { namespace Native
                 {
                     a.ClientAudio.Destructor(audio);
                     a.ClientAudio.delete(audio, 280ul);
+                    // A second release or a later use finds no audio client.
+                    m_Audio = null;
                 }
             }
         }
@@ -78,7 +83,10 @@ namespace Fenrevel { namespace Network { namespace Native
             if (Monitor.TryEnter(this))
             {
                 // If the native call throws, Monitor.Exit is skipped and the lock stays held.
-                m_Audio->Service();
+                if (m_Audio != null)
+                {
+                    m_Audio->Service();
+                }
                 Monitor.Exit(this);
             }
         }

@@ -113,6 +113,8 @@ namespace Fenrevel { namespace Network { namespace Native
                     // as the allocation.
                     FenrevelClient.Client.Destructor(client);
                     FenrevelClient.Client.delete(client, 1672ul);
+                    // A second release or a later Service finds no client.
+                    m_Client = null;
                 }
             }
         }
@@ -123,14 +125,17 @@ namespace Fenrevel { namespace Network { namespace Native
         }
 
         /// <summary>
-        /// Serialised with Release through the monitor on this object; it reads m_Client without a
-        /// null check.
+        /// Serialised with Release through the monitor on this object; does nothing once the client
+        /// is released.
         /// </summary>
         public unsafe void Service()
         {
             using (Lock guard = new Lock(this))
             {
-                m_Client->Service();
+                if (m_Client != null)
+                {
+                    m_Client->Service();
+                }
             }
         }
 
