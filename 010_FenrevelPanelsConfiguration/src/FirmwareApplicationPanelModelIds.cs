@@ -45,7 +45,7 @@ namespace Fenrevel.Panels.Configuration
       {
          // Names that are not in the map, including null or empty results from the split, become
          // default(PanelModelId).
-         return _map.GetValueOrDefault(GetFirmwareApplicationNameFromApplicationName(applicationName));
+         return _map.GetValueOrDefault(GetFirmwareApplicationNameFromApplicationName(applicationName) ?? string.Empty);
       }
 
       internal static PanelModelId GetFromFirmwareApplicationName(string firmwareApplicationName)

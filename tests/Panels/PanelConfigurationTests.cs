@@ -60,6 +60,34 @@ namespace Fenrevel.Tests.Panels
         public void AnUnknownFirmwareNameHasNoModel()
         {
             Assert.Null(PanelModels.Get("XYZ100 V.1.0"));
+            Assert.Null(PanelModels.Get(string.Empty));
+        }
+
+        [Fact]
+        public void SignedValuesAreWrittenAsTheirBitsAndAnErasedFlagsWordReadsBack()
+        {
+            var stream = new MemoryStream();
+            Structure.SerializeInt(stream, -2, typeof(int));
+            Structure.SerializeInt(stream, (short) -2, typeof(short));
+            Assert.Equal(new byte[] { 0xFE, 0xFF, 0xFF, 0xFF, 0xFE, 0xFF }, stream.ToArray());
+            Assert.Equal((Fib1000Flags) 0xFFFFFFFF, Structure.DeserializeInt<Fib1000Flags>(new MemoryStream(new byte[] { 0xFF, 0xFF, 0xFF, 0xFF }), typeof(uint)));
+        }
+
+        [Fact]
+        public void APanelThatEndsInsideARecordListIsAnError()
+        {
+            var zone = new Zone { Header = Header(FlashDataType.Zone), ZoneData = Enumerable.Range(0, 3).Select(i => new ZoneData { Name = "Zone " + i }).ToArray() };
+            var pool = new ZoneAssignmentPool { Header = Header(FlashDataType.ZoneAssignmentPool), ZonePools = new ushort[20] };
+            foreach (var record in new IFlashRecord[] { zone, pool })
+            {
+                // The panel's block ends ten bytes into its last record's list.
+                var panel = Write(new PanelConfiguration(new IFlashRecord[] { Software(Gen2Application), record }));
+                var length = System.BitConverter.ToUInt32(panel, 0) - 10;
+                var truncated = System.BitConverter.GetBytes(length).Concat(panel.Skip(4).Take((int) length)).ToArray();
+                var read = System.Threading.Tasks.Task.Run(() => new PanelConfigurationFileReader().ReadFromStream(new MemoryStream(truncated)));
+                var error = Assert.Throws<System.AggregateException>(() => read.Wait(5000));
+                Assert.IsType<EndOfStreamException>(error.InnerException);
+            }
         }
 
         [Fact]

@@ -181,24 +181,23 @@ namespace Fenrevel.Panels.Configuration.PanelFlash {
 		/// <param name="value">Integer to serialize.</param>
 		/// <param name="type">Actual type of integer to serialize.</param>
 		public static void SerializeInt<T>(Stream stream, T value, Type type) where T : struct {
-			// Signed and unsigned values of the same width share one branch, so the unboxing cast
-			// below requires value to actually be that unsigned type or a type it can be unboxed
-			// as.
+			// Signed and unsigned values of the same width share one branch; a signed value is
+			// written as its bits, any other must be that unsigned type or unbox as it.
 			if (type == typeof(byte) || type == typeof(sbyte)) {
-				stream.WriteByte(((byte) (object) value));
+				stream.WriteByte(value is sbyte s ? (byte) s : (byte) (object) value);
 			}
 			else if (type == typeof(short) || type == typeof(ushort)) {
 				// BitConverter uses the machine byte order, which on common platforms is
 				// little-endian, e.g. 0x1234 is written as 34 12.
-				var bytes = BitConverter.GetBytes((ushort) (object) value);
+				var bytes = BitConverter.GetBytes(value is short s ? (ushort) s : (ushort) (object) value);
 				stream.Write(bytes, 0, bytes.Length);
 			}
 			else if (type == typeof(int) || type == typeof(uint)) {
-				var bytes = BitConverter.GetBytes((uint) (object) value);
+				var bytes = BitConverter.GetBytes(value is int i ? (uint) i : (uint) (object) value);
 				stream.Write(bytes, 0, bytes.Length);
 			}
 			else if (type == typeof(long) || type == typeof(ulong)) {
-				var bytes = BitConverter.GetBytes((ulong) (object) value);
+				var bytes = BitConverter.GetBytes(value is long l ? (ulong) l : (ulong) (object) value);
 				stream.Write(bytes, 0, bytes.Length);
 			}
 			else {
@@ -274,9 +273,9 @@ namespace Fenrevel.Panels.Configuration.PanelFlash {
 				return output;
 			}
 			if (typeof(T).IsEnum) {
-				// Enums are built through an int, so an enum whose underlying value exceeds the
-				// int range cannot be produced here.
-				output = (T) Enum.ToObject(typeof(T), ConvertTo<int>(input));
+				// Enums are built from the value as read, so a uint word with the high bit set
+				// still gives its enum value.
+				output = (T) Enum.ToObject(typeof(T), input);
 			}
 			else {
 				// ChangeType checks ranges and throws OverflowException, e.g. a ushort of 70000 is

@@ -52,8 +52,9 @@ namespace System.IO
             {
                 var itemRawValue = new byte[2];
                 // Values are decoded with BitConverter, so they use the byte order of the machine
-                // running the code.
-                stream.Read(itemRawValue, 0, itemRawValue.Length);
+                // running the code. A stream that ends before the record does is an error.
+                if (stream.Read(itemRawValue, 0, itemRawValue.Length) == 0)
+                    throw new EndOfStreamException();
                 array.Add((TItem)(object)BitConverter.ToUInt16(itemRawValue, 0));
             }
             // A negative remainder means the last read overran the record. For example, with
@@ -81,9 +82,11 @@ namespace System.IO
             stream.ReadStruct<THeader>();
             var array = new List<TArray>();
             // A zero-length item would loop forever here, so every item type must read at least
-            // one byte.
+            // one byte; a stream that ends first is an error.
             while ((stream.Position - start) < structLength)
             {
+                if (stream.Position >= stream.Length)
+                    throw new EndOfStreamException();
                 array.Add(stream.ReadStruct<TArray>());
             }
             structLength -= (int)(stream.Position - start);
