@@ -177,13 +177,18 @@ namespace Fenrevel.Networking.Tftp
 
         /// <summary>
         /// Runs Service in a loop until done; a cancelled transfer returns false and is not marked
-        /// Complete.
+        /// Complete, and keeps its socket for a later Execute.
         /// </summary>
         public bool Execute(CancellationToken? cancellationToken = null)
         {
             while (!Complete && !IsCancelled(cancellationToken))
             {
                 Service();
+            }
+
+            if (Complete)
+            {
+                CloseSocket();
             }
 
             return Success;

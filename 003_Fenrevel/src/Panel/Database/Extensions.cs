@@ -9,7 +9,7 @@ namespace Fenrevel.Panel.Database
     {
         /// <summary>
         /// Returns the index of the first character at or after pos that is not in chars, or -1 if
-        /// every one is. An empty chars returns 0 whatever pos is.
+        /// every one is. An empty chars returns pos itself, or -1 past the end.
         /// </summary>
         public static int IndexNotOf(this string source, string chars, int pos = 0)
         {
@@ -23,7 +23,7 @@ namespace Fenrevel.Panel.Database
                 return -1;
 
             if (chars.Length == 0)
-                return 0;
+                return pos < source.Length ? pos : -1;
 
             for (var i = pos; i < source.Length; i++)
             {

@@ -212,7 +212,9 @@ namespace Fenrevel.Panel.Database {
                 var client = new Panel.Tftp.TftpClient(address, 69);
                 MemoryStream stream = new MemoryStream();
                 if(await client.Receive(txtFile, stream)) {
-                    Panels.Configuration.PanelConfiguration file = LoadPanelDB(stream);
+                    // A file that is there but cannot be read has an unknown database.
+                    Panels.Configuration.PanelConfiguration file = null;
+                    try { file = LoadPanelDB(stream); } catch { }
                     return new DBStatus() {
                         DbMode = file == null ? DBMode.Unknown : DBMode.Valid,
                         Panel = file
