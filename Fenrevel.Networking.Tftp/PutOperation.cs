@@ -56,8 +56,7 @@ namespace Fenrevel.Networking.Tftp
         {
             var sw = new Stopwatch();
             sw.Start();
-            var ticksToWait = usec;
-            while (((1000 * 1000 * sw.ElapsedTicks) / Stopwatch.Frequency) < ticksToWait)
+            while (((1000 * 1000 * sw.ElapsedTicks) / Stopwatch.Frequency) < usec)
             {
                 Thread.SpinWait(100);
             }
