@@ -57,22 +57,22 @@ namespace Fenrevel.Panel.Tftp
         readonly object _lock = new object();
         readonly List<PanelItem> _queue = new List<PanelItem>();
         readonly SortedList<PanelItem, int> _items = new SortedList<PanelItem, int>();
-        readonly List<PanelItem> _last = new List<PanelItem>();
+        readonly List<PanelItem> _started = new List<PanelItem>();
 
         public void Add(ITftpSequencer sequencer, bool fullDB)
         {
             lock (_lock)
             {
-                var test = new PanelItem { Sequencer = sequencer, FullDB = fullDB };
-                if (_items.ContainsKey(test))
+                var item = new PanelItem { Sequencer = sequencer, FullDB = fullDB };
+                if (_items.ContainsKey(item))
                 {
                     // A panel already queued keeps one entry; a full request is never downgraded
                     // by a later partial one.
-                    _items.Where(i => i.Key.Equals(test)).Select(i => i.Key).First().FullDB |= fullDB;
+                    _items.Where(i => i.Key.Equals(item)).Select(i => i.Key).First().FullDB |= fullDB;
                     return;
                 }
-                _queue.Add(test);
-                _items.Add(test, 0);
+                _queue.Add(item);
+                _items.Add(item, 0);
             }
         }
 
@@ -80,7 +80,7 @@ namespace Fenrevel.Panel.Tftp
         {
             lock (_lock)
             {
-                _last.Clear();
+                _started.Clear();
                 _queue.Clear();
                 _items.Clear();
             }
@@ -93,16 +93,16 @@ namespace Fenrevel.Panel.Tftp
             {
                 // Frees slots only from the front, stopping at the first panel still running its
                 // fetch.
-                while (_last.Count > 0)
+                while (_started.Count > 0)
                 {
-                    if (!_last.First().Sequencer.RunningTftp)
+                    if (!_started.First().Sequencer.RunningTftp)
                     {
-                        _last.RemoveAt(0);
+                        _started.RemoveAt(0);
                         continue;
                     }
                     break;
                 }
-                while (_last.Count < MaxSimultaneous && _queue.Count != 0)
+                while (_started.Count < MaxSimultaneous && _queue.Count != 0)
                 {
                     if (_items.ContainsKey(_queue.First()))
                     {
@@ -110,7 +110,7 @@ namespace Fenrevel.Panel.Tftp
                         // runs.
                         _items.Remove(_queue.First());
                     }
-                    _last.Add(_queue.First());
+                    _started.Add(_queue.First());
                     sendto.Add(_queue.First());
                     _queue.RemoveAt(0);
                 }
