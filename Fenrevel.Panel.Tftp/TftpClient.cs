@@ -11,9 +11,9 @@ namespace Fenrevel.Panel.Tftp
     /// </summary>
     public class TftpClient
     {
-        byte[] result;
+        byte[] content;
         bool done;
-        int request;
+        int latestRequest;
         readonly object _lock = new object();
         readonly string _ipOrHostAddress;
         public TftpClient(string ipOrHostAddress, int port)
@@ -70,8 +70,8 @@ namespace Fenrevel.Panel.Tftp
             lock (_lock)
             {
                 done = false;
-                result = null;
-                current = ++request;
+                content = null;
+                current = ++latestRequest;
             }
             new System.Threading.Thread(() =>
             {
@@ -80,13 +80,13 @@ namespace Fenrevel.Panel.Tftp
 
                 lock (_lock)
                 {
-                    if (current == request)
+                    if (current == latestRequest)
                     {
                         if (success)
                         {
-                            result = op.Content;
+                            content = op.Content;
                         }
-                        // Set whether or not the get succeeded; a failed fetch leaves result null.
+                        // Set whether or not the get succeeded; a failed fetch leaves content null.
                         done = true;
                     }
                 }
@@ -109,8 +109,8 @@ namespace Fenrevel.Panel.Tftp
         {
             lock (_lock)
             {
-                var ret = result;
-                result = null;
+                var ret = content;
+                content = null;
                 return ret;
             }
         }
