@@ -132,13 +132,13 @@ namespace Fenrevel.Panels.Configuration.PanelFlash {
 							if (isGen2Panel || header.DataType == FlashDataType.Gen2SlcLoop) {
 								yield return new SlcLoop {
 									DeviceHeader = stream.ReadStruct<PDeviceFlashHeader>(),
-									Points = Enumerable.Range(0, (header.Length - 31) / 30).Select(i => stream.ReadStruct<PointData>()).ToArray()
+									Points = Enumerable.Range(0, (header.Length - (int) StructureSize.PDeviceFlashHeader) / (int) StructureSize.PointData).Select(i => stream.ReadStruct<PointData>()).ToArray()
 								};
 							}
 							else {
 								yield return new Gen1.SlcLoop {
 									DeviceHeader = stream.ReadStruct<PDeviceFlashHeader>(),
-									Points = Enumerable.Range(0, (header.Length - 31) / 27).Select(i => stream.ReadStruct<Gen1.PointData>()).ToArray()
+									Points = Enumerable.Range(0, (header.Length - (int) StructureSize.PDeviceFlashHeader) / (int) StructureSize.Gen1PointData).Select(i => stream.ReadStruct<Gen1.PointData>()).ToArray()
 								}.Up();
 							}
 							continue;
@@ -233,11 +233,11 @@ namespace Fenrevel.Panels.Configuration.PanelFlash {
 					case FlashDataType.SmokeControl: {
 							// 24 bytes of fixed data come before the 33-byte zone entries, e.g. a
 							// length of 90 gives 2 entries.
-							var count = (header.Length - 24) / 33;
+							var count = (header.Length - 24) / (int) StructureSize.SmokeControlZoneOptions;
 							yield return new SmokeControl {
 								Header = stream.ReadStruct<FlashHeader>(),
 								SmokeControlFlags = Structure.DeserializeInt<SmokeControlFlags>(stream, typeof(ushort)),
-								Reserved = Enumerable.Range(0, 8).Select(i => Structure.DeserializeInt<ushort>(stream, typeof(ushort))).ToArray(),
+								Reserved = Enumerable.Range(0, SmokeControl.ReservedSize).Select(i => Structure.DeserializeInt<ushort>(stream, typeof(ushort))).ToArray(),
 								SmokeControlZoneOptions = Enumerable.Range(0, count).Select(i => stream.ReadStruct<SmokeControlZoneOptions>()).ToArray()
 							};
 							continue;
@@ -257,7 +257,7 @@ namespace Fenrevel.Panels.Configuration.PanelFlash {
 					case FlashDataType.PseudoPoint: {
 							// Uses the same 31-byte header and 30-byte entry sizing as newer SLC
 							// points.
-							var count = (header.Length - 31) / 30;
+							var count = (header.Length - (int) StructureSize.PDeviceFlashHeader) / (int) StructureSize.PseudoPointData;
 							yield return new PseudoPoints {
 								DeviceHeader = stream.ReadStruct<PDeviceFlashHeader>(),
 								PseudoPointData = Enumerable.Range(0, count).Select(i => stream.ReadStruct<PseudoPointData>()).ToArray()
@@ -267,7 +267,7 @@ namespace Fenrevel.Panels.Configuration.PanelFlash {
 					case FlashDataType.ZoneBuildingReference: {
 							// A 6-byte header is followed by 34-byte panel references, e.g. a
 							// length of 74 gives 2 references.
-							var count = (header.Length - 6) / 34;
+							var count = (header.Length - (int) StructureSize.FlashHeader) / (int) StructureSize.PanelReference;
 							yield return new ZoneBuildingReference {
 								Header = stream.ReadStruct<FlashHeader>(),
 								PanelReferences = Enumerable.Range(0, count).Select(i => stream.ReadStruct<PanelReference>()).ToArray()

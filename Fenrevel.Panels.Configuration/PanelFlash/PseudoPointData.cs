@@ -108,7 +108,7 @@ namespace Fenrevel.Panels.Configuration.PanelFlash
     public void Serialize(Stream stream)
     {
       // The name takes a fixed 21-byte slot regardless of the string's length.
-      Structure.SerializeString(stream, _name, 21);
+      Structure.SerializeString(stream, _name, PointData.StandardTextLength);
       Structure.SerializeInt<ushort>(stream, _zoneNumber, typeof(ushort));
       // ZoneStyle is stored as one byte, so its values must fit in 0 to 255.
       Structure.SerializeInt<ZoneStyle>(stream, _zoneStyle, typeof(byte));
@@ -124,7 +124,7 @@ namespace Fenrevel.Panels.Configuration.PanelFlash
     {
       // Reads must mirror the write order exactly; the layout is 21 + 2 + 1 + 1 + 1 + 2 + 2 = 30
       // bytes.
-      _name = Structure.DeserializeString(stream, 21);
+      _name = Structure.DeserializeString(stream, PointData.StandardTextLength);
       _zoneNumber = Structure.DeserializeInt<ushort>(stream, typeof(ushort));
       _zoneStyle = Structure.DeserializeInt<ZoneStyle>(stream, typeof(byte));
       _panelId = Structure.DeserializeInt<byte>(stream, typeof(byte));

@@ -486,7 +486,7 @@ namespace Fenrevel.Panels.Configuration.PanelFlash.Gen1
       Structure.SerializeInt<IPDialerTableEntryEventMask>(stream, _eventMask, typeof(byte));
       // Two targets of 145 bytes each, so an entry is 2 + 290 = 292 bytes.
       Structure.SerializeArray<IPDialerTarget>(stream, _iPDialerTargets, 
-        2);
+        PanelFlash.IPDialerTableEntry.MaximumIPReportingTargets);
     }
 
     public void Deserialize(Stream stream)
@@ -494,14 +494,14 @@ namespace Fenrevel.Panels.Configuration.PanelFlash.Gen1
       _panelId = Structure.DeserializeInt<byte>(stream, typeof(byte));
       _eventMask = Structure.DeserializeInt<IPDialerTableEntryEventMask>(stream, typeof(byte));
       _iPDialerTargets = Structure.DeserializeArray<IPDialerTarget>(stream, 
-        2);
+        PanelFlash.IPDialerTableEntry.MaximumIPReportingTargets);
     }
 
     public void Init()
     {
       Structure.InitFields(this);
       // Two targets, matching the count used on flash.
-      IPDialerTargets = Structure.NewArray<IPDialerTarget>(2);
+      IPDialerTargets = Structure.NewArray<IPDialerTarget>(PanelFlash.IPDialerTableEntry.MaximumIPReportingTargets);
     }
   }
 
@@ -651,7 +651,7 @@ namespace Fenrevel.Panels.Configuration.PanelFlash.Gen1
       // The point count of 127 is fixed by the layout and repeated in Deserialize and Init; all
       // three must agree.
       Structure.SerializeArray<PointData>(stream, _points, 
-        127);
+        PanelFlash.SlcLoop.MaximumPointsPerLoop);
     }
 
     public void Deserialize(Stream stream)
@@ -659,13 +659,13 @@ namespace Fenrevel.Panels.Configuration.PanelFlash.Gen1
       _deviceHeader = new PDeviceFlashHeader();
       _deviceHeader.Deserialize(stream);
       _points = Structure.DeserializeArray<PointData>(stream, 
-        127);
+        PanelFlash.SlcLoop.MaximumPointsPerLoop);
     }
 
     public void Init()
     {
       Structure.InitFields(this);
-      Points = Structure.NewArray<PointData>(127);
+      Points = Structure.NewArray<PointData>(PanelFlash.SlcLoop.MaximumPointsPerLoop);
     }
   }
 
@@ -721,7 +721,7 @@ namespace Fenrevel.Panels.Configuration.PanelFlash.Gen1
     {
       _deviceHeader.Serialize(stream);
       Structure.SerializeArray<PointData>(stream, _points, 
-        4);
+        PanelFlash.PowerSupply.MaximumPfc6075PowerSupplyPoints);
     }
 
     public void Deserialize(Stream stream)
@@ -729,13 +729,13 @@ namespace Fenrevel.Panels.Configuration.PanelFlash.Gen1
       _deviceHeader = new PDeviceFlashHeader();
       _deviceHeader.Deserialize(stream);
       _points = Structure.DeserializeArray<PointData>(stream, 
-        4);
+        PanelFlash.PowerSupply.MaximumPfc6075PowerSupplyPoints);
     }
 
     public void Init()
     {
       Structure.InitFields(this);
-      Points = Structure.NewArray<PointData>(4);
+      Points = Structure.NewArray<PointData>(PanelFlash.PowerSupply.MaximumPfc6075PowerSupplyPoints);
     }
   }
 
@@ -792,7 +792,7 @@ namespace Fenrevel.Panels.Configuration.PanelFlash.Gen1
     {
       _deviceHeader.Serialize(stream);
       Structure.SerializeArray<PointData>(stream, _points, 
-        8);
+        PanelFlash.Pfc6006SmpPowerSupply.MaximumPfc6006SmpPowerSupplyPoints);
     }
 
     public void Deserialize(Stream stream)
@@ -800,13 +800,13 @@ namespace Fenrevel.Panels.Configuration.PanelFlash.Gen1
       _deviceHeader = new PDeviceFlashHeader();
       _deviceHeader.Deserialize(stream);
       _points = Structure.DeserializeArray<PointData>(stream, 
-        8);
+        PanelFlash.Pfc6006SmpPowerSupply.MaximumPfc6006SmpPowerSupplyPoints);
     }
 
     public void Init()
     {
       Structure.InitFields(this);
-      Points = Structure.NewArray<PointData>(8);
+      Points = Structure.NewArray<PointData>(PanelFlash.Pfc6006SmpPowerSupply.MaximumPfc6006SmpPowerSupplyPoints);
     }
   }
 
@@ -862,7 +862,7 @@ namespace Fenrevel.Panels.Configuration.PanelFlash.Gen1
     {
       _deviceHeader.Serialize(stream);
       Structure.SerializeArray<PointData>(stream, _points, 
-        10);
+        PanelFlash.Pfc6500PowerSupply.MaximumPfc6500PowerSupplyPoints);
     }
 
     public void Deserialize(Stream stream)
@@ -870,13 +870,13 @@ namespace Fenrevel.Panels.Configuration.PanelFlash.Gen1
       _deviceHeader = new PDeviceFlashHeader();
       _deviceHeader.Deserialize(stream);
       _points = Structure.DeserializeArray<PointData>(stream, 
-        10);
+        PanelFlash.Pfc6500PowerSupply.MaximumPfc6500PowerSupplyPoints);
     }
 
     public void Init()
     {
       Structure.InitFields(this);
-      Points = Structure.NewArray<PointData>(10);
+      Points = Structure.NewArray<PointData>(PanelFlash.Pfc6500PowerSupply.MaximumPfc6500PowerSupplyPoints);
     }
   }
 
@@ -932,7 +932,7 @@ namespace Fenrevel.Panels.Configuration.PanelFlash.Gen1
     {
       _deviceHeader.Serialize(stream);
       Structure.SerializeArray<PointData>(stream, _points, 
-        8);
+        PanelFlash.Psn1000PowerSupply.MaximumPsn1000PowerSupplyPoints);
     }
 
     public void Deserialize(Stream stream)
@@ -940,13 +940,13 @@ namespace Fenrevel.Panels.Configuration.PanelFlash.Gen1
       _deviceHeader = new PDeviceFlashHeader();
       _deviceHeader.Deserialize(stream);
       _points = Structure.DeserializeArray<PointData>(stream, 
-        8);
+        PanelFlash.Psn1000PowerSupply.MaximumPsn1000PowerSupplyPoints);
     }
 
     public void Init()
     {
       Structure.InitFields(this);
-      Points = Structure.NewArray<PointData>(8);
+      Points = Structure.NewArray<PointData>(PanelFlash.Psn1000PowerSupply.MaximumPsn1000PowerSupplyPoints);
     }
   }
 
@@ -1002,7 +1002,7 @@ namespace Fenrevel.Panels.Configuration.PanelFlash.Gen1
     {
       _deviceHeader.Serialize(stream);
       Structure.SerializeArray<PointData>(stream, _points, 
-        54);
+        PanelFlash.Drv50.MaxPointCount);
     }
 
     public void Deserialize(Stream stream)
@@ -1010,13 +1010,13 @@ namespace Fenrevel.Panels.Configuration.PanelFlash.Gen1
       _deviceHeader = new PDeviceFlashHeader();
       _deviceHeader.Deserialize(stream);
       _points = Structure.DeserializeArray<PointData>(stream, 
-        54);
+        PanelFlash.Drv50.MaxPointCount);
     }
 
     public void Init()
     {
       Structure.InitFields(this);
-      Points = Structure.NewArray<PointData>(54);
+      Points = Structure.NewArray<PointData>(PanelFlash.Drv50.MaxPointCount);
     }
   }
 
@@ -1072,7 +1072,7 @@ namespace Fenrevel.Panels.Configuration.PanelFlash.Gen1
     {
       _deviceHeader.Serialize(stream);
       Structure.SerializeArray<PointData>(stream, _points, 
-        5);
+        PanelFlash.Rly5.MaxPointCount);
     }
 
     public void Deserialize(Stream stream)
@@ -1080,13 +1080,13 @@ namespace Fenrevel.Panels.Configuration.PanelFlash.Gen1
       _deviceHeader = new PDeviceFlashHeader();
       _deviceHeader.Deserialize(stream);
       _points = Structure.DeserializeArray<PointData>(stream, 
-        5);
+        PanelFlash.Rly5.MaxPointCount);
     }
 
     public void Init()
     {
       Structure.InitFields(this);
-      Points = Structure.NewArray<PointData>(5);
+      Points = Structure.NewArray<PointData>(PanelFlash.Rly5.MaxPointCount);
     }
   }
 
@@ -1144,7 +1144,7 @@ namespace Fenrevel.Panels.Configuration.PanelFlash.Gen1
       // The same count of 48 appears in Deserialize and Init; changing only one of them breaks the
       // round trip.
       Structure.SerializeArray<PointData>(stream, _points, 
-        48);
+        PanelFlash.Led16.MaxPointCount);
     }
 
     public void Deserialize(Stream stream)
@@ -1152,13 +1152,13 @@ namespace Fenrevel.Panels.Configuration.PanelFlash.Gen1
       _deviceHeader = new PDeviceFlashHeader();
       _deviceHeader.Deserialize(stream);
       _points = Structure.DeserializeArray<PointData>(stream, 
-        48);
+        PanelFlash.Led16.MaxPointCount);
     }
 
     public void Init()
     {
       Structure.InitFields(this);
-      Points = Structure.NewArray<PointData>(48);
+      Points = Structure.NewArray<PointData>(PanelFlash.Led16.MaxPointCount);
     }
   }
 }

@@ -60,7 +60,7 @@ namespace Fenrevel.Panels.Configuration.PanelFlash.Gen1
         public void Serialize(Stream stream)
         {
             // 21 bytes: room for 20 characters plus one terminator byte.
-            Structure.SerializeString(stream, _name, 20 + 1);
+            Structure.SerializeString(stream, _name, PanelFlash.PointData.StandardTextLength);
             // Stored as one byte, so only function codes up to 255 survive a round trip.
             Structure.SerializeInt(stream, _function, typeof(byte));
             Structure.SerializeInt(stream, _flags, typeof(byte));
@@ -69,7 +69,7 @@ namespace Fenrevel.Panels.Configuration.PanelFlash.Gen1
         }
         public void Deserialize(Stream stream)
         {
-            _name = Structure.DeserializeString(stream, 20 + 1);
+            _name = Structure.DeserializeString(stream, PanelFlash.PointData.StandardTextLength);
             _function = Structure.DeserializeInt<PadDevicePointFunction>(stream, typeof(byte));
             _flags = Structure.DeserializeInt<PointDataFlags>(stream, typeof(byte));
             _zoneAssignmentCount = Structure.DeserializeInt<ushort>(stream, typeof(ushort));

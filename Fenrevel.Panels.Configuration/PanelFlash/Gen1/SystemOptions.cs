@@ -217,11 +217,11 @@ namespace Fenrevel.Panels.Configuration.PanelFlash.Gen1
         {
             _header.Serialize(stream);
             // Each of these strings takes 41 bytes: 40 characters plus a terminator byte.
-            Structure.SerializeString(stream, _remoteAccessUsername, 40 + 1);
-            Structure.SerializeString(stream, _remoteAccessPassword, 40 + 1);
-            Structure.SerializeString(stream, _panelName, 40 + 1);
-            Structure.SerializeString(stream, _defaultOutgoingEmailAddress, 40 + 1);
-            Structure.SerializeString(stream, _defaultOutgoingPhoneNumber, 40 + 1);
+            Structure.SerializeString(stream, _remoteAccessUsername, PanelFlash.SystemOptions.ExtendedTextLength);
+            Structure.SerializeString(stream, _remoteAccessPassword, PanelFlash.SystemOptions.ExtendedTextLength);
+            Structure.SerializeString(stream, _panelName, PanelFlash.SystemOptions.ExtendedTextLength);
+            Structure.SerializeString(stream, _defaultOutgoingEmailAddress, PanelFlash.SystemOptions.ExtendedTextLength);
+            Structure.SerializeString(stream, _defaultOutgoingPhoneNumber, PanelFlash.SystemOptions.ExtendedTextLength);
             // The option flags are 16 bits wide, unlike the one-byte option fields after them.
             Structure.SerializeInt(stream, _systemOptionFlags, typeof(ushort));
             Structure.SerializeInt(stream, _displayOption, typeof(byte));
@@ -232,7 +232,7 @@ namespace Fenrevel.Panels.Configuration.PanelFlash.Gen1
             Structure.SerializeInt(stream, _acReportDelay, typeof(ushort));
             Structure.SerializeInt(stream, _lowAcDoorHolderDelay, typeof(ushort));
             // Writes exactly 50 dates, so the array should hold 50 entries.
-            Structure.SerializeArray(stream, _holidaySchedules, 50);
+            Structure.SerializeArray(stream, _holidaySchedules, PanelFlash.SystemOptions.TotalHolidayCount);
             Structure.SerializeInt(stream, _workWeek, typeof(byte));
             _nightStart.Serialize(stream);
             _nightEnd.Serialize(stream);
@@ -240,7 +240,7 @@ namespace Fenrevel.Panels.Configuration.PanelFlash.Gen1
             _dstStartDate.Serialize(stream);
             _dstEndDate.Serialize(stream);
             // 17 bytes: 16 characters plus a terminator byte.
-            Structure.SerializeString(stream, _systemIdleMessage, 16 + 1);
+            Structure.SerializeString(stream, _systemIdleMessage, PanelFlash.SystemOptions.IdleMessageLength);
         }
 
         /// <summary>
@@ -251,11 +251,11 @@ namespace Fenrevel.Panels.Configuration.PanelFlash.Gen1
         {
             _header = new FlashHeader();
             _header.Deserialize(stream);
-            _remoteAccessUsername = Structure.DeserializeString(stream, 40 + 1);
-            _remoteAccessPassword = Structure.DeserializeString(stream, 40 + 1);
-            _panelName = Structure.DeserializeString(stream, 40 + 1);
-            _defaultOutgoingEmailAddress = Structure.DeserializeString(stream, 40 + 1);
-            _defaultOutgoingPhoneNumber = Structure.DeserializeString(stream, 40 + 1);
+            _remoteAccessUsername = Structure.DeserializeString(stream, PanelFlash.SystemOptions.ExtendedTextLength);
+            _remoteAccessPassword = Structure.DeserializeString(stream, PanelFlash.SystemOptions.ExtendedTextLength);
+            _panelName = Structure.DeserializeString(stream, PanelFlash.SystemOptions.ExtendedTextLength);
+            _defaultOutgoingEmailAddress = Structure.DeserializeString(stream, PanelFlash.SystemOptions.ExtendedTextLength);
+            _defaultOutgoingPhoneNumber = Structure.DeserializeString(stream, PanelFlash.SystemOptions.ExtendedTextLength);
             _systemOptionFlags = Structure.DeserializeInt<SystemOptionFlags>(stream, typeof(ushort));
             _displayOption = Structure.DeserializeInt<SystemDisplayOption>(stream, typeof(byte));
             _slcBlinkOption = Structure.DeserializeInt<SlcBlinkOption>(stream, typeof(byte));
@@ -264,7 +264,7 @@ namespace Fenrevel.Panels.Configuration.PanelFlash.Gen1
             _waterFlowDelay = Structure.DeserializeInt<byte>(stream, typeof(byte));
             _acReportDelay = Structure.DeserializeInt<ushort>(stream, typeof(ushort));
             _lowAcDoorHolderDelay = Structure.DeserializeInt<ushort>(stream, typeof(ushort));
-            _holidaySchedules = Structure.DeserializeArray<Date>(stream, 50);
+            _holidaySchedules = Structure.DeserializeArray<Date>(stream, PanelFlash.SystemOptions.TotalHolidayCount);
             _workWeek = Structure.DeserializeInt<byte>(stream, typeof(byte));
             _nightStart = new TimeOfDay();
             _nightStart.Deserialize(stream);
@@ -276,7 +276,7 @@ namespace Fenrevel.Panels.Configuration.PanelFlash.Gen1
             _dstStartDate.Deserialize(stream);
             _dstEndDate = new DstDate();
             _dstEndDate.Deserialize(stream);
-            _systemIdleMessage = Structure.DeserializeString(stream, 16 + 1);
+            _systemIdleMessage = Structure.DeserializeString(stream, PanelFlash.SystemOptions.IdleMessageLength);
         }
         
         /// <summary>
@@ -286,7 +286,7 @@ namespace Fenrevel.Panels.Configuration.PanelFlash.Gen1
         public void Init()
         {
             Structure.InitFields(this);
-            HolidaySchedules = Structure.NewArray<Date>(50);
+            HolidaySchedules = Structure.NewArray<Date>(PanelFlash.SystemOptions.TotalHolidayCount);
         }
     }
 }

@@ -10,8 +10,8 @@ namespace Fenrevel.Panels.Configuration.PanelFlash.Gen1
         public new void Init()
         {
             Structure.InitFields(this);
-            // 1503 + 1 gives 1504 entries, the count Serialize and Deserialize use.
-            ZoneData = Structure.NewArray<ZoneData>(1503 + 1);
+            // 1504 entries, the count Serialize and Deserialize use.
+            ZoneData = Structure.NewArray<ZoneData>(PanelFlash.Zone.MaximumNumberOfZones);
         }
 
         private FlashHeader _header;
@@ -33,14 +33,14 @@ namespace Fenrevel.Panels.Configuration.PanelFlash.Gen1
         {
             _header.Serialize(stream);
             // 1504 zones of 40 bytes each, 60160 bytes after the header.
-            Structure.SerializeArray(stream, _zoneData, 1503 + 1);
+            Structure.SerializeArray(stream, _zoneData, PanelFlash.Zone.MaximumNumberOfZones);
         }
 
         public void Deserialize(Stream stream)
         {
             _header = new FlashHeader();
             _header.Deserialize(stream);
-            _zoneData = Structure.DeserializeArray<ZoneData>(stream, 1503 + 1);
+            _zoneData = Structure.DeserializeArray<ZoneData>(stream, PanelFlash.Zone.MaximumNumberOfZones);
         }
     }
 }

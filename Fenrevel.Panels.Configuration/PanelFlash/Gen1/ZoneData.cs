@@ -172,7 +172,7 @@ namespace Fenrevel.Panels.Configuration.PanelFlash.Gen1
         public void Serialize(Stream stream)
         {
             // 21 bytes: 20 characters plus a terminator byte.
-            Structure.SerializeString(stream, _name, 20 + 1);
+            Structure.SerializeString(stream, _name, PanelFlash.ZoneData.StandardTextLength);
             Structure.SerializeInt(stream, _zoneStyle, typeof(byte));
             Structure.SerializeInt(stream, _abortSwitchStyle, typeof(byte));
             Structure.SerializeInt(stream, _flags, typeof(byte));
@@ -198,7 +198,7 @@ namespace Fenrevel.Panels.Configuration.PanelFlash.Gen1
         /// </summary>
         public void Deserialize(Stream stream)
         {
-            _name = Structure.DeserializeString(stream, 20 + 1);
+            _name = Structure.DeserializeString(stream, PanelFlash.ZoneData.StandardTextLength);
             _zoneStyle = Structure.DeserializeInt<ZoneStyle>(stream, typeof(byte));
             _abortSwitchStyle = Structure.DeserializeInt<AbortSwitchStyle>(stream, typeof(byte));
             _flags = Structure.DeserializeInt<ZoneFlags>(stream, typeof(byte));
