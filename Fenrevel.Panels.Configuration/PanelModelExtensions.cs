@@ -182,9 +182,9 @@ namespace Fenrevel.Panels.Configuration
       {
          // AFC1000 is listed both as a big and as a small panel. It is excluded from the 128
          // branch so that it gets 64.
-         return source.ModelId != PanelModelId.Afc1000 && source.IsBigPanel() ? 128 :
-                source.IsSmallPanel() || source.ModelId == PanelModelId.Afc1000 ? 64 :
-                source.ModelId.In(PanelModelId.Afc50, PanelModelId.Afc100, PanelModelId.Arc100) ? 32 :
+         return source.ModelId != PanelModelId.Afc1000 && source.IsBigPanel() ? PanelConstants.LargePanelPLinkDeviceMax :
+                source.IsSmallPanel() || source.ModelId == PanelModelId.Afc1000 ? PanelConstants.SmallPanelPLinkDeviceMax :
+                source.ModelId.In(PanelModelId.Afc50, PanelModelId.Afc100, PanelModelId.Arc100) ? PanelConstants.RestrictedPanelPLinkDeviceMax :
                 0;
       }
 
@@ -308,6 +308,6 @@ namespace Fenrevel.Panels.Configuration
       /// <summary>
       /// PFC6006 allows none of these cards. Every other model allows 31.
       /// </summary>
-      private static int DefaultMaximumForIndividualPLinks(this PanelModel source) => source.ModelId == PanelModelId.Pfc6006 ? 0 : 31;
+      private static int DefaultMaximumForIndividualPLinks(this PanelModel source) => source.ModelId == PanelModelId.Pfc6006 ? 0 : PanelConstants.IndividualExternalPLinkDeviceMax;
    }
 }
