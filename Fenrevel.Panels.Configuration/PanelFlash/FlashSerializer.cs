@@ -542,13 +542,13 @@ namespace Fenrevel.Panels.Configuration.PanelFlash {
 							"Please obtain the latest version of this software.");
 				}
 				// Rewrite the flash header with updated length
-				var Length = (int) (stream.Position - start);
+				var length = (int) (stream.Position - start);
 				// Moves back to two bytes after the record start, the position of the length field
 				// within the header.
-				stream.Seek(-(Length - 2), SeekOrigin.Current);
+				stream.Seek(-(length - 2), SeekOrigin.Current);
 				// The length is stored low byte first, e.g. 331 is written as 4B 01.
-				stream.WriteByte((byte) (Length >> 0 & 0xff));
-				stream.WriteByte((byte) (Length >> 8 & 0xff));
+				stream.WriteByte((byte) (length >> 0 & 0xff));
+				stream.WriteByte((byte) (length >> 8 & 0xff));
 				// Returns to the end so the next record is appended after this one.
 				stream.Seek(0, SeekOrigin.End);
 			}

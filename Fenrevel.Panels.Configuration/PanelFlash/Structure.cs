@@ -64,41 +64,41 @@ namespace Fenrevel.Panels.Configuration.PanelFlash {
 		/// </summary>
 		/// <param name="stream">Stream to write to.</param>
 		/// <param name="value">String to serialize.</param>
-		/// <param name="Length">Length of the string. The string is truncated or padded with 0 if it doesn't match Length.</param>
+		/// <param name="length">Length of the string. The string is truncated or padded with 0 if it doesn't match length.</param>
 		/// <remarks>Serializes the string in UTF-8 encoding.</remarks>
-		public static void SerializeString(Stream stream, string value, int Length) {
-			// Length counts bytes, not characters, so a multi-byte UTF-8 character can be cut in
+		public static void SerializeString(Stream stream, string value, int length) {
+			// length counts bytes, not characters, so a multi-byte UTF-8 character can be cut in
 			// half by the truncation below.
 			byte[] bytes = Encoding.UTF8.GetBytes(value);
-			var result = new byte[Length];
-			// Copies at most Length bytes; any remaining bytes in the zero-filled buffer act as
-			// padding, so the output is always exactly Length bytes.
-			int Count = result.Length > bytes.Length ? bytes.Length : result.Length;
-			Buffer.BlockCopy(bytes, 0, result, 0, Count);
-			stream.Write(result, 0, Length);
+			var result = new byte[length];
+			// Copies at most length bytes; any remaining bytes in the zero-filled buffer act as
+			// padding, so the output is always exactly length bytes.
+			int count = result.Length > bytes.Length ? bytes.Length : result.Length;
+			Buffer.BlockCopy(bytes, 0, result, 0, count);
+			stream.Write(result, 0, length);
 		}
 
 		/// <summary>
 		/// Reads a String from the stream.
 		/// </summary>
 		/// <param name="stream">Stream to read from.</param>
-		/// <param name="Length">Number of bytes to read from the stream.</param>
+		/// <param name="length">Number of bytes to read from the stream.</param>
 		/// <returns>The deserialized String.</returns>
 		/// <remarks>The string is assumed to be in UTF-8 encoding.</remarks>
-		public static string DeserializeString(Stream stream, int Length) {
-			var value = new byte[Length];
+		public static string DeserializeString(Stream stream, int length) {
+			var value = new byte[length];
 			// The return value of Read is ignored; on a short read the unfilled tail stays zero
 			// and is trimmed away like padding.
-			stream.Read(value, 0, Length);
+			stream.Read(value, 0, length);
 
 			// Trim trailing NULLs
-			int Count = value.Length;
+			int count = value.Length;
 			// Only trailing zeros are removed, so a zero byte in the middle of the field remains
 			// in the returned string.
-			while (Count > 0 && value[Count - 1] == 0) {
-				Count--;
+			while (count > 0 && value[count - 1] == 0) {
+				count--;
 			}
-			Array.Resize(ref value, Count);
+			Array.Resize(ref value, count);
 
 			return Encoding.UTF8.GetString(value);
 		}
