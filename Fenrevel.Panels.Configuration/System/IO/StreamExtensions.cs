@@ -74,20 +74,20 @@ namespace System.IO
         /// Same as ReadValueList, but each item is a whole record, and an item that overruns
         /// structLength is discarded.
         /// </summary>
-        public static IEnumerable<TArray> ReadStructList<THeader, TArray>(this Stream stream, int structLength)
+        public static IEnumerable<TItem> ReadStructList<THeader, TItem>(this Stream stream, int structLength)
             where THeader : class, IFlashSerializable
-            where TArray : class, IFlashSerializable
+            where TItem : class, IFlashSerializable
         {
             var start = stream.Position;
             stream.ReadStruct<THeader>();
-            var array = new List<TArray>();
+            var array = new List<TItem>();
             // A zero-length item would loop forever here, so every item type must read at least
             // one byte; a stream that ends first is an error.
             while ((stream.Position - start) < structLength)
             {
                 if (stream.Position >= stream.Length)
                     throw new EndOfStreamException();
-                array.Add(stream.ReadStruct<TArray>());
+                array.Add(stream.ReadStruct<TItem>());
             }
             structLength -= (int)(stream.Position - start);
             if (structLength != 0)
