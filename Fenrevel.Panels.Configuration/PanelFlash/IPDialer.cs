@@ -16,7 +16,7 @@ namespace Fenrevel.Panels.Configuration.PanelFlash
 
 		PDeviceFlashHeader _deviceHeader;
 		UInt16 _udpProtocolPort;
-		IPDialerTableEntry[ ] _iPDialerTables;
+		IPDialerTableEntry[ ] _ipDialerTables;
 
 		#endregion
 
@@ -51,9 +51,9 @@ namespace Fenrevel.Panels.Configuration.PanelFlash
 
 		public IPDialerTableEntry[ ] IPDialerTables
 		{
-			get => _iPDialerTables;
+			get => _ipDialerTables;
 
-			set => _iPDialerTables = value;
+			set => _ipDialerTables = value;
 		}
 
 		#endregion
@@ -68,7 +68,7 @@ namespace Fenrevel.Panels.Configuration.PanelFlash
 			Structure.SerializeInt( stream, _udpProtocolPort, typeof( UInt16 ) );
 			// Always writes MaximumIPReportingTables entries, making the table count a fixed part
 			// of the record.
-			Structure.SerializeArray( stream, _iPDialerTables, MaximumIPReportingTables );
+			Structure.SerializeArray( stream, _ipDialerTables, MaximumIPReportingTables );
 		}
 
 		public void Deserialize( Stream stream )
@@ -78,7 +78,7 @@ namespace Fenrevel.Panels.Configuration.PanelFlash
 			_deviceHeader = new PDeviceFlashHeader( );
 			_deviceHeader.Deserialize( stream );
 			_udpProtocolPort = Structure.DeserializeInt<UInt16>( stream, typeof( UInt16 ) );
-			_iPDialerTables = Structure.DeserializeArray<IPDialerTableEntry>( stream, MaximumIPReportingTables );
+			_ipDialerTables = Structure.DeserializeArray<IPDialerTableEntry>( stream, MaximumIPReportingTables );
 		}
 
 		public void Init( )

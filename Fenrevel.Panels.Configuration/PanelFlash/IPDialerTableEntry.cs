@@ -16,7 +16,7 @@ namespace Fenrevel.Panels.Configuration.PanelFlash
 
 		IPDialerTableEntryFlags _flags;
 		IPDialerTableEntryEventMask _eventMask;
-		IPDialerTarget[ ] _iPDialerTargets;
+		IPDialerTarget[ ] _ipDialerTargets;
 		UInt64 _panelMask;
 
 		#endregion
@@ -45,9 +45,9 @@ namespace Fenrevel.Panels.Configuration.PanelFlash
 
 		public IPDialerTarget[ ] IPDialerTargets
 		{
-			get => _iPDialerTargets;
+			get => _ipDialerTargets;
 
-			set => _iPDialerTargets = value;
+			set => _ipDialerTargets = value;
 		}
 
 		public UInt64 PanelMask
@@ -69,7 +69,7 @@ namespace Fenrevel.Panels.Configuration.PanelFlash
 			Structure.SerializeInt( stream, _eventMask, typeof( Byte ) );
 			// Always emits exactly MaximumIPReportingTargets slots, so the target array length is
 			// part of the record size.
-			Structure.SerializeArray( stream, _iPDialerTargets, MaximumIPReportingTargets );
+			Structure.SerializeArray( stream, _ipDialerTargets, MaximumIPReportingTargets );
 			Structure.SerializeInt( stream, _panelMask, typeof( UInt64 ) );
 		}
 
@@ -79,7 +79,7 @@ namespace Fenrevel.Panels.Configuration.PanelFlash
 			_eventMask = Structure.DeserializeInt<IPDialerTableEntryEventMask>( stream, typeof( Byte ) );
 			// Reads back the same fixed count written by Serialize, giving an array of
 			// MaximumIPReportingTargets entries.
-			_iPDialerTargets = Structure.DeserializeArray<IPDialerTarget>( stream, MaximumIPReportingTargets );
+			_ipDialerTargets = Structure.DeserializeArray<IPDialerTarget>( stream, MaximumIPReportingTargets );
 			_panelMask = Structure.DeserializeInt<UInt64>( stream, typeof( UInt64 ) );
 		}
 

@@ -438,7 +438,7 @@ namespace Fenrevel.Panels.Configuration.PanelFlash.Gen1
   {
     byte _panelId;
     IPDialerTableEntryEventMask _eventMask;
-    IPDialerTarget[] _iPDialerTargets;
+    IPDialerTarget[] _ipDialerTargets;
 
     public IPDialerTableEntry()
     {
@@ -472,11 +472,11 @@ namespace Fenrevel.Panels.Configuration.PanelFlash.Gen1
     {
       get
       {
-        return _iPDialerTargets;
+        return _ipDialerTargets;
       }
       set
       {
-        _iPDialerTargets = value;
+        _ipDialerTargets = value;
       }
     }
 
@@ -485,7 +485,7 @@ namespace Fenrevel.Panels.Configuration.PanelFlash.Gen1
       Structure.SerializeInt<byte>(stream, _panelId, typeof(byte));
       Structure.SerializeInt<IPDialerTableEntryEventMask>(stream, _eventMask, typeof(byte));
       // Two targets of 145 bytes each, so an entry is 2 + 290 = 292 bytes.
-      Structure.SerializeArray<IPDialerTarget>(stream, _iPDialerTargets, 
+      Structure.SerializeArray<IPDialerTarget>(stream, _ipDialerTargets, 
         PanelFlash.IPDialerTableEntry.MaximumIPReportingTargets);
     }
 
@@ -493,7 +493,7 @@ namespace Fenrevel.Panels.Configuration.PanelFlash.Gen1
     {
       _panelId = Structure.DeserializeInt<byte>(stream, typeof(byte));
       _eventMask = Structure.DeserializeInt<IPDialerTableEntryEventMask>(stream, typeof(byte));
-      _iPDialerTargets = Structure.DeserializeArray<IPDialerTarget>(stream, 
+      _ipDialerTargets = Structure.DeserializeArray<IPDialerTarget>(stream, 
         PanelFlash.IPDialerTableEntry.MaximumIPReportingTargets);
     }
 
@@ -517,7 +517,7 @@ namespace Fenrevel.Panels.Configuration.PanelFlash.Gen1
 
     PDeviceFlashHeader _deviceHeader;
     ushort _udpProtocolPort;
-    IPDialerTableEntry[] _iPDialerTables;
+    IPDialerTableEntry[] _ipDialerTables;
 
     public IPDialer()
     {
@@ -563,11 +563,11 @@ namespace Fenrevel.Panels.Configuration.PanelFlash.Gen1
     {
       get
       {
-        return _iPDialerTables;
+        return _ipDialerTables;
       }
       set
       {
-        _iPDialerTables = value;
+        _ipDialerTables = value;
       }
     }
 
@@ -576,7 +576,7 @@ namespace Fenrevel.Panels.Configuration.PanelFlash.Gen1
       _deviceHeader.Serialize(stream);
       // The port comes between the header and the table; its position is part of the layout.
       Structure.SerializeInt<ushort>(stream, _udpProtocolPort, typeof(ushort));
-      Structure.SerializeArray<IPDialerTableEntry>(stream, _iPDialerTables, 
+      Structure.SerializeArray<IPDialerTableEntry>(stream, _ipDialerTables, 
         IPReportingTableEntryMax);
     }
 
@@ -585,7 +585,7 @@ namespace Fenrevel.Panels.Configuration.PanelFlash.Gen1
       _deviceHeader = new PDeviceFlashHeader();
       _deviceHeader.Deserialize(stream);
       _udpProtocolPort = Structure.DeserializeInt<ushort>(stream, typeof(ushort));
-      _iPDialerTables = Structure.DeserializeArray<IPDialerTableEntry>(stream, 
+      _ipDialerTables = Structure.DeserializeArray<IPDialerTableEntry>(stream, 
         IPReportingTableEntryMax);
     }
 
