@@ -7,7 +7,7 @@ namespace Fenrevel.Panels.Configuration.PanelFlash.Gen1
     /// </summary>
     internal sealed class Zone : IFlashRecord
     {
-        public new void Init()
+        public void Init()
         {
             Structure.InitFields(this);
             // 1504 entries, the count Serialize and Deserialize use.
