@@ -81,15 +81,15 @@ namespace Fenrevel.Panel.Database
         {
             // A subaddress of -1 means the point has none; it is searched as subaddress 0 from the
             // first slot, while any other subaddress starts the search at slot 127.
-            var zoneIndex = pointSubaddress;
-            var foo = panel.GetPLink(plinkType, plinkAddress) as IFlashDeviceWithPointsRecord;
-            if (foo != null)
+            var subaddress = pointSubaddress;
+            var device = panel.GetPLink(plinkType, plinkAddress) as IFlashDeviceWithPointsRecord;
+            if (device != null)
             {
                 int start = 0;
-                int end = foo.Points.Length;
-                if (zoneIndex == -1)
+                int end = device.Points.Length;
+                if (subaddress == -1)
                 {
-                    zoneIndex = 0;
+                    subaddress = 0;
                 }
                 else
                 {
@@ -100,9 +100,9 @@ namespace Fenrevel.Panel.Database
 
                 for (var index = start; index < end; index++)
                 {
-                    if ((foo.Points[index].Address == pointAddress) && (foo.Points[index].SubAddress == zoneIndex))
+                    if ((device.Points[index].Address == pointAddress) && (device.Points[index].SubAddress == subaddress))
                     {
-                        return foo.Points[index];
+                        return device.Points[index];
                     }
                 }
             }
