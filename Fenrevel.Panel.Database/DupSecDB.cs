@@ -170,13 +170,13 @@ namespace Fenrevel.Panel.Database {
             if(v.Length >= 29) {
                 Plink = 0;
                 Point = 0;
-                var w = v[0].Split(":".ToCharArray());
-                if(w.Length == 2) {
-                    int x = 0;
-                    int.TryParse(w[0], out x);
-                    Plink = x;
-                    int.TryParse(w[1], out x);
-                    Point = x;
+                var address = v[0].Split(":".ToCharArray());
+                if(address.Length == 2) {
+                    int number = 0;
+                    int.TryParse(address[0], out number);
+                    Plink = number;
+                    int.TryParse(address[1], out number);
+                    Point = number;
                 }
                 Type = v[1];
                 Photo.Parse(v);
@@ -205,37 +205,37 @@ namespace Fenrevel.Panel.Database {
         public void Parse() {
             if(_str != null) {
                 // Parse our first line from the input file...
-                int x = _str.IndexOf("\r\n");
-                _str = x >= 0 ? _str.Substring(x) : "";
+                int index = _str.IndexOf("\r\n");
+                _str = index >= 0 ? _str.Substring(index) : "";
                 // Strip any blank lines
-                x = _str.IndexNotOf("\r\n", 0);
-                if(x >= 0) {
-                    _str = _str.Substring(x);
+                index = _str.IndexNotOf("\r\n", 0);
+                if(index >= 0) {
+                    _str = _str.Substring(index);
                     // Now start.  
-                    x = _str.IndexOf("\r\n");
-                    while(x >= 0) {
-                        string a = _str.Substring(0, x);
-                        DSEntry y = new DSEntry();
-                        y.Parse(a);
+                    index = _str.IndexOf("\r\n");
+                    while(index >= 0) {
+                        string line = _str.Substring(0, index);
+                        DSEntry entry = new DSEntry();
+                        entry.Parse(line);
                         // Key: value = plink * 256 + point path, entry for that point.
-                        int z = y.Plink * 256 + y.Point;
-                        _entries[z] = y;
+                        int key = entry.Plink * 256 + entry.Point;
+                        _entries[key] = entry;
                         // Skip past the crlf...
-                        x = _str.IndexNotOf("\r\n", x);
-                        if(x >= 0) {
+                        index = _str.IndexNotOf("\r\n", index);
+                        if(index >= 0) {
                             // We need to advance to the next entry, which is defined by the index returned...
-                            _str = _str.Substring(x);
+                            _str = _str.Substring(index);
                         }
                         else {
                             _str = "";
                         }
-                        x = _str.IndexOf("\r\n");
+                        index = _str.IndexOf("\r\n");
                     }
                     if(_str.Length != 0) {
-                        DSEntry a = new DSEntry();
-                        a.Parse(_str);
-                        int b = a.Plink * 256 + a.Point;
-                        _entries[b] = a;
+                        DSEntry entry = new DSEntry();
+                        entry.Parse(_str);
+                        int key = entry.Plink * 256 + entry.Point;
+                        _entries[key] = entry;
                     }
                 }
                 _str = null;
@@ -247,9 +247,9 @@ namespace Fenrevel.Panel.Database {
             }
         }
         public DSEntry Get(int plinkAddr, int pointAddr) {
-            int v = plinkAddr * 256 + pointAddr;
-            if(_entries.ContainsKey(v)) {
-                return _entries[v];
+            int key = plinkAddr * 256 + pointAddr;
+            if(_entries.ContainsKey(key)) {
+                return _entries[key];
             }
             return null;
         }
