@@ -149,10 +149,10 @@ namespace Fenrevel.Panel.Database {
         /// <param name="password">Password.</param>
         /// <param name="address">Address.</param>
         public async Task<BuildingContainer> GetDBFromNetwork(Database.INetworkFeedback networkFeedback, string password, string address) {
-            string addy = string.IsNullOrEmpty(address) ? $"PENETWORK{networkFeedback.Network():D3}001" : address;
-            var rv = await GetNetworkedDBFromNetwork(password, addy);
-            networkFeedback.InitialFetch(rv != null);
-            if(rv != null) {
+            string hostAddress = string.IsNullOrEmpty(address) ? $"PENETWORK{networkFeedback.Network():D3}001" : address;
+            var container = await GetNetworkedDBFromNetwork(password, hostAddress);
+            networkFeedback.InitialFetch(container != null);
+            if(container != null) {
                 // Setup
                 _pool = new System.Threading.Semaphore(0, 10);
                 _threadCounter = 0;
@@ -160,11 +160,11 @@ namespace Fenrevel.Panel.Database {
                 lock(_lock) {
                     // Here, do initial estimations and fill what we can
                     int i = 0;
-                    foreach(var item in rv.Buildings) {
-                        foreach (var item2 in item.Addresses) { 
-                            var j = rv.Buildings[i];
+                    foreach(var building in container.Buildings) {
+                        foreach (var panelAddress in building.Addresses) { 
+                            var j = container.Buildings[i];
                             var th = new System.Threading.Thread(() => {
-                                FetchNetworkDB(j, networkFeedback, password, item2);
+                                FetchNetworkDB(j, networkFeedback, password, panelAddress);
                             });
                             th.Start();
                             _threadCounter++;
@@ -178,9 +178,9 @@ namespace Fenrevel.Panel.Database {
                 while(_threadCounter != 0) {
                     await Task.Delay(500);
                 }
-                if(_errorCounter != 0) { rv = null; }
+                if(_errorCounter != 0) { container = null; }
             }
-            return rv;
+            return container;
         }
 
         /// <summary>
@@ -207,11 +207,11 @@ namespace Fenrevel.Panel.Database {
         /// <param name="password">Password.</param>
         /// <param name="address">Address.</param>
         public static async Task<DBStatus> GetDBStatusFromNetwork(string password, string address) {
-            string txtFile = $"{password}_{password}.Fenrevel_cfg";
+            string fileName = $"{password}_{password}.Fenrevel_cfg";
             try {
                 var client = new Panel.Tftp.TftpClient(address, 69);
                 MemoryStream stream = new MemoryStream();
-                if(await client.Receive(txtFile, stream)) {
+                if(await client.Receive(fileName, stream)) {
                     // A file that is there but cannot be read has an unknown database.
                     Panels.Configuration.PanelConfiguration file = null;
                     try { file = LoadPanelDB(stream); } catch { }
@@ -255,11 +255,11 @@ namespace Fenrevel.Panel.Database {
         /// <param name="password">Password.</param>
         /// <param name="address">Address.</param>
         public static async Task<Panels.Configuration.PanelConfiguration> GetSingleDBFromNetworkAsync(string password, string address) {
-            string txtFile = $"{password}_{password}.Fenrevel_cfg";
+            string fileName = $"{password}_{password}.Fenrevel_cfg";
             try {
                 var client = new Panel.Tftp.TftpClient(address, 69);
                 MemoryStream stream = new MemoryStream();
-                if(await client.Receive(txtFile, stream)) {
+                if(await client.Receive(fileName, stream)) {
                     return LoadPanelDB(stream);
                 }
             }
@@ -277,11 +277,11 @@ namespace Fenrevel.Panel.Database {
         /// <param name="password">Password.</param>
         /// <param name="address">Address.</param>
         static async Task<BuildingContainer> GetNetworkedDBFromNetwork(string password, string address) {
-            string txtFile = $"{password}_{password}.Fenrevel_cfg";
+            string fileName = $"{password}_{password}.Fenrevel_cfg";
             try {
                 var client = new Panel.Tftp.TftpClient(address, 69);
                 MemoryStream stream = new MemoryStream();
-                if(await client.Receive(txtFile, stream)) {
+                if(await client.Receive(fileName, stream)) {
                     return LoadBuildingDB(address, stream);
                 }
             }
@@ -296,42 +296,42 @@ namespace Fenrevel.Panel.Database {
         /// or a child.  A child building will already have a PanelConfiguration associated with it, and if it does, we can't afford the time to start a new sequence of waiting for child districts to load.
         /// Normally, we'd just build the whole system and that would be that, but we don't know how big the child arrays are in many cases, so... it might look ugly.
         /// </summary>
-        /// <param name="d">The data object that holds everything.</param>
+        /// <param name="building">The data object that holds everything.</param>
         /// <param name="networkFeedback">Network feedback mechanism.</param>
         /// <param name="password">Password.</param>
         /// <param name="networkPanelAddress">Network panel address.</param>
-        void FetchNetworkDB(BuildingData d, Database.INetworkFeedback networkFeedback, string password, NetworkedPanelAddress networkPanelAddress) {
+        void FetchNetworkDB(BuildingData building, Database.INetworkFeedback networkFeedback, string password, NetworkedPanelAddress networkPanelAddress) {
             // Since the lock is around the fetch, this MUST be wrapped around the entire thread function!
             _pool.WaitOne();
             // From here...
             bool first = true;
-            lock(d) {
-                for(int i = 0; i < d.Panels.Length; i++) {
-                    if(d.Panels[i] != null && d.Panels[i].GetStruct<Panels.Configuration.PanelFlash.SystemOptions>().PanelId == networkPanelAddress.PanelIndex) {
+            lock(building) {
+                for(int i = 0; i < building.Panels.Length; i++) {
+                    if(building.Panels[i] != null && building.Panels[i].GetStruct<Panels.Configuration.PanelFlash.SystemOptions>().PanelId == networkPanelAddress.PanelIndex) {
                         first = false;
                         break;
                     }
                 }
             }
             if(first && !networkFeedback.Canceled()) { // To here is synchronized.
-                string addy;
+                string hostAddress;
                 // Do the fetch
                 if(string.IsNullOrEmpty(networkPanelAddress.IpAddress) || networkPanelAddress.IpAddress == "0.0.0.0") {
                     // No IP address?  Generate one from the other tables...
-                    addy = $"PENETWORK{networkFeedback.Network():D3}{networkPanelAddress.PanelIndex:D3}";
+                    hostAddress = $"PENETWORK{networkFeedback.Network():D3}{networkPanelAddress.PanelIndex:D3}";
                 }
                 else {
-                    addy = networkPanelAddress.IpAddress;
+                    hostAddress = networkPanelAddress.IpAddress;
                 }
                 networkFeedback.Loading(networkPanelAddress);
-                var db = GetSingleDBFromNetwork(password, addy);
+                var db = GetSingleDBFromNetwork(password, hostAddress);
                 networkFeedback.DBFetch(networkPanelAddress, db != null);
                 // Insert into the building container provided to us...this is the next part that needs to be locked.
                 if(db != null) {
-                    lock(d) {
-                        for(int i = 0; i < d.Panels.Length; i++) {
-                            if(db.GetStruct<Panels.Configuration.PanelFlash.SystemOptions>().PanelId == d.Addresses[i].PanelIndex) {
-                                d.Panels[i] = db;
+                    lock(building) {
+                        for(int i = 0; i < building.Panels.Length; i++) {
+                            if(db.GetStruct<Panels.Configuration.PanelFlash.SystemOptions>().PanelId == building.Addresses[i].PanelIndex) {
+                                building.Panels[i] = db;
                                 break;
                             }
                         }
