@@ -118,7 +118,7 @@ namespace Fenrevel.Panel.Database
             {
                 // Zone numbers are 1-based, so zone 1 maps to ZoneData[0]; numbers at or below
                 // zero, or above the array length, return null.
-                return zone.ZoneData[zoneNumber = zoneNumber - 1];
+                return zone.ZoneData[zoneNumber - 1];
             }
 
             return null;
@@ -162,7 +162,7 @@ namespace Fenrevel.Panel.Database
             else
             {
                 // Any other device counts a point only when its function is nonzero.
-                return point.Function != 0;
+                return point.Function != PadDevicePointFunction.Unused;
             }
         }
     }

@@ -159,17 +159,14 @@ namespace Fenrevel.Panel.Database {
                 _errorCounter = 0;
                 lock(_lock) {
                     // Here, do initial estimations and fill what we can
-                    int i = 0;
                     foreach(var building in container.Buildings) {
                         foreach (var panelAddress in building.Addresses) { 
-                            var j = container.Buildings[i];
                             var th = new System.Threading.Thread(() => {
-                                FetchNetworkDB(j, networkFeedback, password, panelAddress);
+                                FetchNetworkDB(building, networkFeedback, password, panelAddress);
                             });
                             th.Start();
                             _threadCounter++;
                         }
-                        i++;
                     }
                     networkFeedback.PanelCounter(_threadCounter);
                 }
@@ -364,7 +361,7 @@ namespace Fenrevel.Panel.Database {
                                         .Select((x, j) => new BuildingData() {
                                              Name = x.BuildingName,
                                              Addresses = (from y in networking.Panels.Select((y, i) => new { value = y, result = new NetworkedPanelAddress() {
-                                                 PanelIndex = i + 1, IpAddress = new System.Net.IPAddress((long)y.LocalIPCopy).ToString()
+                                                 PanelIndex = i + 1, IpAddress = new System.Net.IPAddress(y.LocalIPCopy).ToString()
                                              } }) where(y.value.Flags & Panels.Configuration.PanelFlash.NetworkPanelFlags.NetworkPanelInUse) != 0 && y.value.BuildingAssignment == (Array.IndexOf(networking.Buildings, x) + 1) select y.result).ToArray(),
                                              Panels = (from y in networking.Panels.Select((y, i) =>
                                                     new { value = y, result = file.FirstOrDefault(z => z.GetStruct<Panels.Configuration.PanelFlash.SystemOptions>().PanelId == i + 1) })
