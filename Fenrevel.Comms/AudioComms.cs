@@ -28,9 +28,9 @@ namespace Fenrevel { namespace Network { namespace Native
 
         MicTrouble onMicTrouble;
 
-        void OnPercentDone(double A_0, double A_1)
+        void OnPercentDone(double seconds, double totalSeconds)
         {
-            m_interface.PercentDone(A_0, A_1);
+            m_interface.PercentDone(seconds, totalSeconds);
         }
 
         void OnPlayDone()
@@ -92,9 +92,9 @@ namespace Fenrevel { namespace Network { namespace Native
         }
 
         [HandleProcessCorruptedStateExceptions]
-        protected virtual void Dispose([MarshalAsAttribute(UnmanagedType.U1)] bool A_0)
+        protected virtual void Dispose([MarshalAsAttribute(UnmanagedType.U1)] bool disposing)
         {
-            if (A_0)
+            if (disposing)
             {
                 Release();
             }
@@ -113,7 +113,7 @@ namespace Fenrevel { namespace Network { namespace Native
 
         unsafe delegate void Message(int status, basic_string* text);
 
-        unsafe delegate void MicTrouble(basic_string* A_0, basic_string* A_1, [MarshalAs(UnmanagedType.U1)] bool A_2);
+        unsafe delegate void MicTrouble(basic_string* source, basic_string* text, [MarshalAs(UnmanagedType.U1)] bool trouble);
 
         delegate void PercentDone(double seconds, double totalSeconds);
 

@@ -75,9 +75,9 @@ namespace Fenrevel { namespace Network { namespace Native
             m_interface.Message(status, Lib.fromNative(text));
         }
 
-        unsafe void OnMicTrouble(basic_string* A_0, basic_string* A_1, bool A_2)
+        unsafe void OnMicTrouble(basic_string* source, basic_string* text, bool trouble)
         {
-            m_interface.MicTrouble(Lib.fromNative(A_0), Lib.fromNative(A_1), A_2);
+            m_interface.MicTrouble(Lib.fromNative(source), Lib.fromNative(text), trouble);
         }
     }
 }}}

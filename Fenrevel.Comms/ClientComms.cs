@@ -140,11 +140,11 @@ namespace Fenrevel { namespace Network { namespace Native
         }
 
         [HandleProcessCorruptedStateExceptions]
-        protected virtual void Dispose([MarshalAsAttribute(UnmanagedType.U1)] bool A_0)
+        protected virtual void Dispose([MarshalAsAttribute(UnmanagedType.U1)] bool disposing)
         {
             // Both branches release, so native teardown happens whether disposal is explicit or
             // not.
-            if (A_0)
+            if (disposing)
             {
                 Release();
             }
@@ -164,11 +164,11 @@ namespace Fenrevel { namespace Network { namespace Native
         [return: MarshalAs(UnmanagedType.U1)]
         unsafe delegate bool SpecialBlobRequest(basic_string* path, vector_char_tag* data);
 
-        unsafe delegate void SignalNotification(Fenrevel.Network.Signal* A_0);
+        unsafe delegate void SignalNotification(Fenrevel.Network.Signal* signal);
 
         unsafe delegate void ClientInformationRequest(basic_string* Name, basic_string* DatabaseRevision, basic_string* DatabaseServerClientUri, basic_string* DatabaseServerClientIP, map_int_int* LicenseObjectCount);
 
-        unsafe delegate void RoutedMessage(int tid, PP.ProtocolMessage* __unnamed001, PP.RoutingInfo* __unnamed002);
+        unsafe delegate void RoutedMessage(int tid, PP.ProtocolMessage* message, PP.RoutingInfo* route);
 
     }
 }}}

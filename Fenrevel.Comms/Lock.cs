@@ -18,11 +18,11 @@ namespace Fenrevel { namespace NativeCore
             Monitor.Enter(object_);
         }
 
-        protected virtual void Dispose([MarshalAsAttribute(UnmanagedType.U1)] bool A_0)
+        protected virtual void Dispose([MarshalAsAttribute(UnmanagedType.U1)] bool disposing)
         {
             // Exit happens only on explicit disposal; the guard must be used in a using block, or
             // the monitor stays held.
-            if (A_0)
+            if (disposing)
             {
                 Monitor.Exit(object_);
             }

@@ -53,9 +53,9 @@ namespace msclr.interop
         /// <summary>
         /// Cleanup runs only on explicit disposal; a false argument does nothing.
         /// </summary>
-        protected virtual void Dispose([MarshalAsAttribute(UnmanagedType.U1)] bool A_0)
+        protected virtual void Dispose([MarshalAsAttribute(UnmanagedType.U1)] bool disposing)
         {
-            if (A_0)
+            if (disposing)
             {
                 CleanUp();
             }
@@ -85,9 +85,9 @@ namespace msclr.interop
         }
 
         [HandleProcessCorruptedStateExceptions]
-        protected virtual unsafe void Dispose([MarshalAsAttribute(UnmanagedType.U1)] bool A_0)
+        protected virtual unsafe void Dispose([MarshalAsAttribute(UnmanagedType.U1)] bool disposing)
         {
-            if (A_0)
+            if (disposing)
             {
                 Fenrevel.Lib.delete_array(_ptr);
             }
@@ -138,10 +138,10 @@ namespace msclr.interop
         }
 
         [HandleProcessCorruptedStateExceptions]
-        protected virtual void Dispose([MarshalAsAttribute(UnmanagedType.U1)] bool A_0)
+        protected virtual void Dispose([MarshalAsAttribute(UnmanagedType.U1)] bool disposing)
         {
             // Both branches release, so the buffer is freed whether disposal is explicit or not.
-            if (A_0)
+            if (disposing)
             {
                 Release();
             }
