@@ -56,14 +56,12 @@ namespace Fenrevel { namespace Network { namespace Native
         /// </summary>
         unsafe void OnSignalUpdate(Fenrevel.Network.Signal* s)
         {
-            var ps = Lib.fromNative(s);
-            m_interface.OnSignalUpdate(ps);
+            m_interface.OnSignalUpdate(Lib.fromNative(s));
         }
 
         unsafe void OnSignalDelete(Fenrevel.Network.Signal* s)
         {
-            var ps = Lib.fromNative(s);
-            m_interface.OnSignalDelete(ps);
+            m_interface.OnSignalDelete(Lib.fromNative(s));
         }
 
         public unsafe ClientComms(CommsInterface cinterface, [MarshalAs(UnmanagedType.U1)] bool demoMode, [MarshalAs(UnmanagedType.U1)] bool studioClient)

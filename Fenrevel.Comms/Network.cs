@@ -168,8 +168,7 @@ namespace Fenrevel { namespace Network { namespace Native
         {
             get
             {
-                SignalCategory category = category_;
-                return Lib.fromNative(Fenrevel.Lib.Network.SignalCategoryGetProperties(((Fenrevel.Network.SignalCategory)category)));
+                return Lib.fromNative(Fenrevel.Lib.Network.SignalCategoryGetProperties(((Fenrevel.Network.SignalCategory)category_)));
             }
         }
 

@@ -120,8 +120,7 @@ namespace msclr.interop
         /// </summary>
         public unsafe context_node_wchar(char** _to_object, string _from_object)
         {
-            IntPtr c = Marshal.StringToHGlobalUni(_from_object);
-            _ip = c;
+            _ip = Marshal.StringToHGlobalUni(_from_object);
             *_to_object = (char*)_ip.ToPointer();
         }
 
