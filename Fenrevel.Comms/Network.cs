@@ -187,7 +187,7 @@ namespace Fenrevel { namespace Network { namespace Native
         /// </summary>
         public unsafe Color DefaultColor([MarshalAs(UnmanagedType.U1)] bool offNormal)
         {
-            return offNormal ? Lib.fromNative(Fenrevel.Lib.Network.SignalCategoryGetProperties(((Fenrevel.Network.SignalCategory)category_))).DefaultColor : Lib.fromNative(Fenrevel.Lib.Network.SignalCategoryGetProperties(((Fenrevel.Network.SignalCategory)((uint)1)))).DefaultColor;
+            return offNormal ? Lib.fromNative(Fenrevel.Lib.Network.SignalCategoryGetProperties(((Fenrevel.Network.SignalCategory)category_))).DefaultColor : Lib.fromNative(Fenrevel.Lib.Network.SignalCategoryGetProperties(Fenrevel.Network.SignalCategory.Normal)).DefaultColor;
         }
 
         public static unsafe SignalTypeProperties Get(SignalType value)
@@ -832,9 +832,9 @@ namespace Fenrevel { namespace Network { namespace Native
 
         public string ItemValue;
 
-        public int PropertyID = ((int)0);
+        public int PropertyID = 0;
 
-        public int DataType = ((int)0);
+        public int DataType = 0;
 
     }
 
