@@ -25,8 +25,8 @@ namespace Fenrevel.RennoVex.Core.PanelDiagnostics
         public override async Task<DiagnosticStepResult> RunAsync()
         {
             var result = await PanelDiagnostics.TftpStatusAsync(_ipAddress, _userCode);
-            string possibleCause = null;
             string message = null;
+            string possibleCause = null;
             string recommendedActions = null;
 
             switch (result)
@@ -43,30 +43,30 @@ namespace Fenrevel.RennoVex.Core.PanelDiagnostics
 
                 // communication timeout
                 case DBMode.Timeout:
-                    possibleCause = "Unable to establish a connection with the panel at IP address " + _ipAddress;
-                    message = "The panel IP address is incorrect or UDP port 69 is blocked by the network.";
+                    message = "Unable to establish a connection with the panel at IP address " + _ipAddress;
+                    possibleCause = "The panel IP address is incorrect or UDP port 69 is blocked by the network.";
                     recommendedActions = $"1. Verify the panel has the correct IP address.{Environment.NewLine}" +
                         $"2. If the Ping test was successful and the panel IP address is verified as correct, contact your network administrator to verify that the route between this PC and the panel allows UDP port 69.";
                     break;
 
                 // invalid user code / key
                 case DBMode.Auth:
-                    possibleCause = "The IP address or user code used was incorrect.";
-                    message = "The panel IP address or user code is incorrect";
+                    message = "The IP address or user code used was incorrect.";
+                    possibleCause = "The panel IP address or user code is incorrect";
                     recommendedActions = $"1. Verify the panel has the correct IP address.{Environment.NewLine}" +
                         $"2. Verify the user code has been configured for 'PC Connect Supervised Single User' or 'PC Connect Unsupervised Multi User'.{Environment.NewLine}" +
                         $"3. If the Ping test was successful and the panel IP address and user code is verified as correct, contact your network administrator to verify that the route between this PC and the panel allows UDP port 69.";
                     break;
 
                 case DBMode.Version:
-                    possibleCause = "There was an error when attempting to read the panel database.";
-                    message = "The panel version is incompatible.";
+                    message = "There was an error when attempting to read the panel database.";
+                    possibleCause = "The panel version is incompatible.";
                     recommendedActions = "Verify that the panel firmware is up-to-date.";
                     break;
             }
 
             // Status values with no case reach this line with null texts and still fail.
-            return DiagnosticStepResult.Fail(possibleCause, new DiagnosticStepResultDetails(message, recommendedActions));
+            return DiagnosticStepResult.Fail(message, new DiagnosticStepResultDetails(possibleCause, recommendedActions));
         }
     }
 }
