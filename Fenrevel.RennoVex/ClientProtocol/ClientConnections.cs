@@ -65,15 +65,15 @@ namespace Fenrevel.RennoVex.ClientProtocol
 
                 if (response.IsSuccess)
                 {
-                    foreach (var endPoint2 in incompleteEndPoints)
+                    foreach (var incompleteEndPoint in incompleteEndPoints)
                     {
                         // Each incomplete endpoint is given the prefix of the route with its own
                         // type and address.
-                        var route2 = response.Body.Routes.FirstOrDefault(r => r.Type == endPoint2.Type && r.IPOrNetBIOSName == endPoint2.IPAddress);
+                        var localRoute = response.Body.Routes.FirstOrDefault(r => r.Type == incompleteEndPoint.Type && r.IPOrNetBIOSName == incompleteEndPoint.IPAddress);
 
-                        if (route2 != null)
+                        if (localRoute != null)
                         {
-                            endPoint2.Uri = route2.UriPrefix;
+                            incompleteEndPoint.Uri = localRoute.UriPrefix;
                         }
                     }
                 }

@@ -19,11 +19,11 @@ namespace Fenrevel.RennoVex.Panels
         /// <summary>
         /// Once set it stays true, so a canceled instance cannot be reused for another fetch.
         /// </summary>
-        private bool Cancel { get; set; }
+        private bool IsCanceled { get; set; }
 
         void INetworkFeedbackExtended.Cancel()
         {
-            this.Cancel = true;
+            this.IsCanceled = true;
         }
 
         public int Network()
@@ -33,7 +33,7 @@ namespace Fenrevel.RennoVex.Panels
 
         public bool Canceled()
         {
-            return this.Cancel;
+            return this.IsCanceled;
         }
 
         /// <summary>

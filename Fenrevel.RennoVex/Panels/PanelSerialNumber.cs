@@ -35,9 +35,9 @@ namespace Fenrevel.RennoVex.Panels
         public static ObjectType GetDeviceType(string serialNumber)
         {
             var lastIndex = Math.Max(0, serialNumber.Length - PartNumberLength);
-            var spm = serialNumber.TrimLength(lastIndex).ToUpperInvariant();
+            var partNumber = serialNumber.TrimLength(lastIndex).ToUpperInvariant();
 
-            return GetDeviceTypeByPartNumber(spm);
+            return GetDeviceTypeByPartNumber(partNumber);
         }
 
 
