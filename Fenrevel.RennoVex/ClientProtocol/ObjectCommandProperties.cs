@@ -29,7 +29,7 @@ namespace Fenrevel.RennoVex.ClientProtocol
             Add(new ObjectCommandProperty(ObjectCommandId.DiscoverObjects, "Discover Objects", false, false));
             Add(new ObjectCommandProperty(ObjectCommandId.Clear, "Clear", false, false));
 
-            var types = ((IEnumerator<ObjectTypeProperties>)new ObjectTypePropertiesTableEnumerator()).Enumerate().ToList();
+            var types = new ObjectTypePropertiesTableEnumerator().Enumerate().ToList();
 
             foreach (var commandProperty in All)
             {

@@ -1,7 +1,6 @@
 namespace Fenrevel.RennoVex.Core
 {
     using System;
-    using System.Collections;
     using System.Collections.Generic;
     using System.Runtime.Remoting;
     using System.Runtime.Remoting.Channels;
@@ -21,7 +20,7 @@ namespace Fenrevel.RennoVex.Core
                 ["exclusiveAddressUse"] = "false"
             };
 
-            Channel = new IpcServerChannel(dictionary as IDictionary, null);
+            Channel = new IpcServerChannel(dictionary, null);
             ChannelServices.RegisterChannel(Channel, true);
 
             Proxy = RemotingServices.Marshal(new AppInstanceCommandLineMessage(this), CommandLineUri);

@@ -7,13 +7,12 @@ namespace Fenrevel.RennoVex.Panels
     {
         internal PlinkPoint(PointData point, int index)
         {
-            PointData instance = point;
             PointType = point.PointType;
             PointFunction = point.Function;
-            PointId = instance.Address;
+            PointId = point.Address;
             // Only points at index 127 or above carry a sub-address; earlier ones report -1.
-            SubAddrId = index >= 127 ? instance.SubAddress : -1;
-            Name = instance.Name;
+            SubAddrId = index >= 127 ? point.SubAddress : -1;
+            Name = point.Name;
         }
 
         public string Name { get; }
