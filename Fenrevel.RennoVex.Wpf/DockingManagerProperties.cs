@@ -21,7 +21,7 @@ namespace Fenrevel.RennoVex.Wpf
             "IsLayoutLocked",
             typeof(bool),
             typeof(DockingManagerProperties),
-            new PropertyMetadata(false, OnIsLayoutLocked));
+            new PropertyMetadata(false, OnIsLayoutLockedChanged));
 
         public static void SetIsLayoutLocked(this DockingManager element, bool value)
         {
@@ -38,7 +38,7 @@ namespace Fenrevel.RennoVex.Wpf
         /// value repeatedly stacks handlers; each one rereads the current value, so the result
         /// stays consistent.
         /// </summary>
-        private static void OnIsLayoutLocked(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        private static void OnIsLayoutLockedChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var dockingManager = (DockingManager) d;
             SetIsLayoutLockedOnChildren(dockingManager);

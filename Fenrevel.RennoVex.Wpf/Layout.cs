@@ -144,27 +144,27 @@ namespace Fenrevel.RennoVex.Wpf
         public void Add(Pane pane)
         {
             var paneId = pane.Id.ToString();
-            if (DockingManager.GetContents().FirstOrDefault(c => c.ContentId.Equals(paneId, StringComparison.OrdinalIgnoreCase)) is LayoutAnchorable existingPane)
+            if (DockingManager.GetContents().FirstOrDefault(c => c.ContentId.Equals(paneId, StringComparison.OrdinalIgnoreCase)) is LayoutAnchorable anchorable)
             {
                 // PaneReopened is raised only when the matching pane was hidden; PaneOpened is
                 // raised only for newly added panes.
-                if (existingPane.Content is IPaneView pv && existingPane.IsHidden)
+                if (anchorable.Content is IPaneView pv && anchorable.IsHidden)
                 {
                     pv.PaneReopened();
                 }
 
-                existingPane.Show();
+                anchorable.Show();
             }
             else
             {
-                existingPane = DockingManager.Add(pane.View, pane.Title, pane.HideCancel, pane.Id.ToString());
-                if (existingPane.Content is IPaneView pv)
+                anchorable = DockingManager.Add(pane.View, pane.Title, pane.HideCancel, pane.Id.ToString());
+                if (anchorable.Content is IPaneView pv)
                 {
                     pv.PaneOpened();
                 }
             }
 
-            DockingManager.ActiveContent = existingPane;
+            DockingManager.ActiveContent = anchorable;
         }
 
         /// <summary>

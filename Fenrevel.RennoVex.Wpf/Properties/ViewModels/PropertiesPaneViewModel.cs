@@ -12,7 +12,7 @@ namespace Fenrevel.RennoVex.Wpf.Properties.ViewModels
     public sealed class PropertiesPaneViewModel : BindableBase, IPaneTitle
     {
         private IPropertiesHost _current;
-        private readonly ICollection<IPropertiesPublisher> _setters = new List<IPropertiesPublisher>();
+        private readonly ICollection<IPropertiesPublisher> _publishers = new List<IPropertiesPublisher>();
 
 
         public PropertiesPaneViewModel() =>
@@ -36,17 +36,17 @@ namespace Fenrevel.RennoVex.Wpf.Properties.ViewModels
                     SetProperty(ref _current, value);
                     RaisePropertyChanged(nameof(Title));
                     // Every publisher is told, including the one that raised the change.
-                    _setters.ForEach(s => s.OnPropertiesPublished(_current));
+                    _publishers.ForEach(p => p.OnPropertiesPublished(_current));
                 }
             }
         }
 
-        public void AddPublisher(IPropertiesPublisher setter)
+        public void AddPublisher(IPropertiesPublisher publisher)
         {
-            _setters.Add(setter);
+            _publishers.Add(publisher);
             // This handler is never removed, so the publisher stays attached for the pane's
             // lifetime.
-            setter.PublishProperties += (sender, e) => Current = e;
+            publisher.PublishProperties += (sender, e) => Current = e;
         }
     }
 }
