@@ -19,8 +19,7 @@ namespace Fenrevel.RennoVex.Wpf
             {
                 foreach (DictionaryEntry entry in rm.GetResourceSet(CultureInfo.CurrentUICulture, true, true))
                 {
-                    var key = entry.Key.ToString();
-                    yield return new AudioSetAudio(key, StreamConversion.ToByteArray((Stream)entry.Value));
+                    yield return new AudioSetAudio(entry.Key.ToString(), StreamConversion.ToByteArray((Stream)entry.Value));
                 }
             }
             finally

@@ -17,11 +17,11 @@ namespace Fenrevel.RennoVex.Wpf
         {
             if (Inverse)
             {
-                return value is int intValue && intValue > 0 ? Visibility.Collapsed : (object)Visibility.Visible;
+                return value is int intValue && intValue > 0 ? Visibility.Collapsed : Visibility.Visible;
             }
             else
             {
-                return value is int intValue && intValue > 0 ? Visibility.Visible : (object)Visibility.Collapsed;
+                return value is int intValue && intValue > 0 ? Visibility.Visible : Visibility.Collapsed;
             }
         }
     }

@@ -68,7 +68,7 @@ namespace Fenrevel.RennoVex.PanelImports.ViewModels
 
             IsImporting = true;
             _feedback = new NetworkFeedback(NetworkNumber);
-            var container = await _retriever.FromNetworkAsync((Fenrevel.Panel.Database.INetworkFeedback)_feedback, UserCode, null);
+            var container = await _retriever.FromNetworkAsync(_feedback, UserCode, null);
             // A null container is treated as no buildings, which ends in the failure prompt below.
             var buildings = container?.Buildings ?? Array.Empty<Fenrevel.Panel.Database.BuildingData>();
             foreach (var building in buildings)

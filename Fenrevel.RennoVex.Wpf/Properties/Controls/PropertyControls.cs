@@ -26,8 +26,7 @@ namespace Fenrevel.RennoVex.Wpf.Properties.Controls
             if (type != null)
             {
                 // Each call builds a new template that instantiates the registered control type.
-                var template = new DataTemplate { VisualTree = new FrameworkElementFactory(type) };
-                return template;
+                return new DataTemplate { VisualTree = new FrameworkElementFactory(type) };
             }
             return base.SelectTemplate(item, container);
         }
