@@ -201,7 +201,7 @@ namespace Fenrevel.RennoVex.PanelImports.ViewModels
 
                 // A file with one building under this name holds a single standalone panel; only
                 // its first panel is taken and no IP address is derived.
-                if (container.Buildings.Length == 1 && container.Buildings.First().Name == "Non-Networked Building")
+                if (container.Buildings.Length == 1 && container.Buildings.First().Name == Fenrevel.Panel.Database.DBFetcher.NonNetworkedBuildingName)
                 {
                     if (!ValidateImportDoesNotExceedPanelLimit(1))
                     {
