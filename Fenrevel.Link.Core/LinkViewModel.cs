@@ -58,11 +58,11 @@ namespace Fenrevel.Link.Core
       #region Construction
 
       /// <inheritdoc cref="DeviceViewModel"/>
-      public LinkViewModel(string name, DeviceViewModel parent, ICommand register, ICommand view)
+      public LinkViewModel(string name, DeviceViewModel parent, ICommand registerCommand, ICommand viewLicenseCommand)
          : base(name, parent)
       {
-         RegisterCommand = register;
-         ViewLicenseCommand = view;
+         RegisterCommand = registerCommand;
+         ViewLicenseCommand = viewLicenseCommand;
       }
 
       #endregion Construction

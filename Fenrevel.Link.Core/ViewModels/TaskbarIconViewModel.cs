@@ -26,9 +26,9 @@ namespace Fenrevel.Link.Core.ViewModels
 
             // The subscription handle is discarded, so it stays in place for the lifetime of the
             // messaging object.
-            messaging.OnDeviceErrorUpdated(err =>
+            messaging.OnDeviceErrorUpdated(hasError =>
             {
-                HasError = err;
+                HasError = hasError;
             });
         }
 
