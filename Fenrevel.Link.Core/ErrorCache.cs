@@ -38,7 +38,6 @@ namespace Fenrevel.Link.Core
       public ErrorCache(IAppMessaging messaging, Func<string, DeviceViewModel> getDevice)
       {
          _messaging = messaging;
-         _messaging = messaging;
          _getDevice = getDevice;
       }
 
