@@ -36,8 +36,7 @@ namespace Fenrevel.Link.Core.ViewModels
                 Start();
             }
 
-            // The TimeSpan round-trip just gives 250 ms as an int.
-            _poll = Poll.Create(() => { IsRunning = _serviceManager.IsRunning(); }, (int)TimeSpan.FromMilliseconds(250).TotalMilliseconds);
+            _poll = Poll.Create(() => { IsRunning = _serviceManager.IsRunning(); }, 250);
         }
 
         #endregion Constructors
