@@ -117,8 +117,8 @@ namespace Fenrevel.RennoVex.IntelliViewLink.ViewModels
         void RemoveFromTree(DeviceViewModel device)
         {
             var tree = this.FirstOrDefault();
-            var link = tree?.Devices.FirstOrDefault(d => d.Device == device);
-            tree?.Devices.Remove(link!);
+            var node = tree?.Devices.FirstOrDefault(d => d.Device == device);
+            tree?.Devices.Remove(node!);
         }
 
         /// <summary>
