@@ -11,7 +11,7 @@ namespace Fenrevel.RennoVex.IntelliViewLink.ViewModels
         readonly Xml.Link _model;
         bool _isPasswordEditing;
 
-        public IntelliViewLinkViewModel(Xml.Link link, ICommand register, ICommand view) : base(link.Name.GetDefaultIfEmpty(string.Empty), null, register, view)
+        public IntelliViewLinkViewModel(Xml.Link link, ICommand registerCommand, ICommand viewLicenseCommand) : base(link.Name.GetDefaultIfEmpty(string.Empty), null, registerCommand, viewLicenseCommand)
         {
             _model = link;
             Email = new EmailAddressViewModel(link.Email, () => Email.Validate());
