@@ -9,7 +9,6 @@ using Fenrevel.Link.Core.Xml;
 using Fenrevel.RennoVex.Wpf.Properties.ViewModels;
 using Fenrevel.RennoVex.IntelliViewLink.Xml;
 using Fenrevel.Wpf;
-using ConfigurationXmlComparer = Fenrevel.Link.Core.ConfigurationXmlComparer;
 
 namespace Fenrevel.RennoVex.IntelliViewLink.ViewModels
 {
